@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class scr_cs_upgradeentrance_button : MonoBehaviour
+{
+    // Use this for initialization
+    void Start()
+    {
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+    }
+
+    void OnClick()
+    {
+        UIButton StateOfButton = GetComponent<UIButton>();
+
+        // The button's enabled flag acts as the gate, so a disabled entrance button does nothing.
+        if (!StateOfButton.enabled)
+            return;
+
+        transform.parent.SendMessage("BuyEntrance");
+    }
+}
