@@ -43,8 +43,8 @@ public class scr_ac_02 : scr_event_card {
 
     public void CardDisconnect() {
         // The card detaches only while the owner is in PreRoll and its State is still below
-        // Moveing.
-        if (PlayerComponent.TurnProgress != TurnState.PreRoll || PlayerComponent.State >= TurnState.Moveing)
+        // IsRemoved.
+        if (PlayerComponent.TurnProgress != TurnState.PreRoll || PlayerComponent.State >= PlayerState.IsRemoved)
             return;
 
         ShouldDisconnect = true;

@@ -53,7 +53,7 @@ public class scr_ac_07 : scr_event_card
 	/// </summary>
 	public IEnumerator UpdateCard()
 	{
-		if(PlayerComponent.TurnProgress == TurnState.PreRoll && PlayerComponent.State < PlayerState.Dead)
+		if(PlayerComponent.TurnProgress == TurnState.PreRoll && PlayerComponent.State < PlayerState.IsRemoved)
 		{
 			GameManager.GameCamera.MoveToObject(PlayerComponent.transform, GameManager.GameCamera.PlayerDistance, GameManager.GameCamera.PlayerHeight);
 			CardShowDialogComponent.ActiveCard = this;
@@ -90,7 +90,7 @@ public class scr_ac_07 : scr_event_card
 	public void CardDisconnect()
 	{
 		// The card stays connected unless it is still before the roll and the owner is alive.
-		if(PlayerComponent.TurnProgress != TurnState.PreRoll || PlayerComponent.State >= PlayerState.Dead)
+		if(PlayerComponent.TurnProgress != TurnState.PreRoll || PlayerComponent.State >= PlayerState.IsRemoved)
 		    return;
 		ShouldDisconnect = true;
 	}

@@ -38,7 +38,7 @@ public class scr_ac_08 : scr_event_card
 	/// </summary>
 	public IEnumerator UpdateCard()
 	{
-		if(PlayerComponent.TurnProgress == TurnState.PreRoll && PlayerComponent.State <= PlayerState.Alive)
+		if(PlayerComponent.TurnProgress == TurnState.PreRoll && PlayerComponent.State <= PlayerState.IsWaiting)
 		{
 			GameManager.GameCamera.MoveToObject(PlayerComponent.transform, GameManager.GameCamera.PlayerDistance, GameManager.GameCamera.PlayerHeight);
 			CardShowDialogComponent.ActiveCard = this;
@@ -63,7 +63,7 @@ public class scr_ac_08 : scr_event_card
 	{
 		// While a saved next player is held, the card stays connected so it can run again and
 		// restore the turn order.
-		if(PlayerComponent.TurnProgress != TurnState.PreRoll || PlayerComponent.State > PlayerState.Alive || NextPlayer)
+		if(PlayerComponent.TurnProgress != TurnState.PreRoll || PlayerComponent.State > PlayerState.IsWaiting || NextPlayer)
 		    return;
 		ShouldDisconnect = true;
 	}

@@ -76,8 +76,8 @@ public class scr_ac_09 : scr_event_card
 	
 	public void CardDisconnect()
 	{
-		// Unlike the upgrade card, this keeps the card connected for any state past Alive.
-		if(PlayerComponent.TurnProgress != TurnState.PreRoll || PlayerComponent.State > PlayerState.Alive)
+		// Unlike the upgrade card, this keeps the card connected for any state past IsWaiting.
+		if(PlayerComponent.TurnProgress != TurnState.PreRoll || PlayerComponent.State > PlayerState.IsWaiting)
 		    return;
 		ShouldDisconnect = true;
 	}

@@ -78,7 +78,7 @@ public class scr_ac_10 : scr_event_card
 	{
 		// Disconnects only once a spin has paid out after the roll while the owner is alive; the
 		// flag is then cleared for the next use.
-		if(PlayerComponent.TurnProgress != TurnState.PostRoll || PlayerComponent.State > PlayerState.Alive || !HasSpun)
+		if(PlayerComponent.TurnProgress != TurnState.PostRoll || PlayerComponent.State > PlayerState.IsWaiting || !HasSpun)
 		    return;
 			
 		HasSpun = false;

@@ -60,7 +60,7 @@ public class scr_ac_12 : scr_event_card
 	
 	public void CardDisconnect()
 	{
-		if(PlayerComponent.TurnProgress != TurnState.PreRoll || PlayerComponent.State >= PlayerState.Dead)
+		if(PlayerComponent.TurnProgress != TurnState.PreRoll || PlayerComponent.State >= PlayerState.IsRemoved)
 		    return;
 		ShouldDisconnect = true;
 	}

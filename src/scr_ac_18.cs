@@ -38,7 +38,7 @@ public class scr_ac_18 : scr_event_card
 	
 	public IEnumerator UpdateCard()
 	{
-		if(PlayerComponent.TurnProgress == TurnState.PreRoll && PlayerComponent.State <= PlayerState.Alive)
+		if(PlayerComponent.TurnProgress == TurnState.PreRoll && PlayerComponent.State <= PlayerState.IsWaiting)
 		{
 			GameManager.GameCamera.MoveToObject(PlayerComponent.transform, GameManager.GameCamera.PlayerDistance, GameManager.GameCamera.PlayerHeight);
 			// The amount is taken from the owner first, then added to the receiver, with the same
@@ -56,7 +56,7 @@ public class scr_ac_18 : scr_event_card
 	
 	public void CardDisconnect()
 	{
-		if(PlayerComponent.TurnProgress != TurnState.PreRoll || PlayerComponent.State > PlayerState.Alive)
+		if(PlayerComponent.TurnProgress != TurnState.PreRoll || PlayerComponent.State > PlayerState.IsWaiting)
 		    return;
 		ShouldDisconnect = true;
 	}

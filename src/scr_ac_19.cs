@@ -33,7 +33,7 @@ public class scr_ac_19 : scr_event_card
     {
 		// Only charges while the holder is still in the pre-roll phase and has not rolled;
 		// otherwise the phase just completes with no effect.
-		if (PlayerComponent.TurnProgress == TurnState.PreRoll && PlayerComponent.State < PlayerState.Rolled)
+		if (PlayerComponent.TurnProgress == TurnState.PreRoll && PlayerComponent.State < PlayerState.IsRemoved)
 		{
 			GameManager.GameCamera.MoveToObject(PlayerComponent.transform, GameManager.GameCamera.PlayerDistance,
 												GameManager.GameCamera.PlayerHeight);
@@ -59,7 +59,7 @@ public class scr_ac_19 : scr_event_card
     {
 		// Stays attached once the holder has rolled or left pre-roll; only a pre-roll call before
 		// the roll marks it for removal.
-		if (PlayerComponent.TurnProgress != TurnState.PreRoll || PlayerComponent.State >= PlayerState.Rolled) return;
+		if (PlayerComponent.TurnProgress != TurnState.PreRoll || PlayerComponent.State >= PlayerState.IsRemoved) return;
 		ShouldDisconnect = true;
 	}
 	

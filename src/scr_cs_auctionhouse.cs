@@ -27,8 +27,8 @@ public class scr_cs_auctionhouse : MonoBehaviour {
 	
 	public void UpgradeHouse()
 	{
-		// Deluxe is the cap; upgrading past it is ignored.
-		if((int)Level >= (int)AuctionHouseLevel.Deluxe)
+		// Level3 is the cap; upgrading past it is ignored.
+		if((int)Level >= (int)AuctionHouseLevel.Level3)
 			return;
 				
 		Level += 1;

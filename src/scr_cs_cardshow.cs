@@ -34,7 +34,7 @@ public class scr_cs_cardshow : MonoBehaviour {
 		this.CardTitle.text = "[F6FC4E]" + this.ActiveCard.Name;
 		this.CardSubtitle.text = this.ActiveCard.SubTitle;
 		
-		if (this.ActiveCard.CardType == EventCardType.Event) {
+		if (this.ActiveCard.CardType == CardType_enum.Event_Card) {
 			this.Offset.relativeOffset.x = this.EventCardTitle_Pos;
 			this.CardSubtitle.text = this.ActiveCard.SubTitle;
 		}

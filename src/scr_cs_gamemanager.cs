@@ -204,7 +204,7 @@ public class scr_cs_gamemanager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Players at or below IsPrepareToRevertDuel in the enum order join the game. The rest are
+	/// Players at or below IsWaiting in the enum order join the game. The rest are
 	/// hidden under SleepingPlayers. The links then form a ring in child order, with the last
 	/// player wrapping to the first.
 	/// </summary>
@@ -212,7 +212,7 @@ public class scr_cs_gamemanager : MonoBehaviour {
 	{
 		for (int i = 0; i < PlayerComponentList.Length; i++)
 		{
-			if (this.PlayerComponentList[i].State <= PlayerState.IsPrepareToRevertDuel)
+			if (this.PlayerComponentList[i].State <= PlayerState.IsWaiting)
 			{
 				this.PlayerComponentList[i].transform.parent = this.Players.transform;
 				this.PlayerComponentList[i].GetComponent<MeshRenderer>().enabled = true;

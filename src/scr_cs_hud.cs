@@ -88,8 +88,8 @@ public class scr_cs_hud : MonoBehaviour {
 		}
 		
 		scr_cs_player cPlayer = GameManager.CurrentPlayer.GetComponent<scr_cs_player>();
-		// A player in PreFreeze or any later state leaves the panel on the previous player.
-		if (cPlayer.State >= PlayerState.PreFreeze) {
+		// A player in IsRemoved or any later state leaves the panel on the previous player.
+		if (cPlayer.State >= PlayerState.IsRemoved) {
 			return;
 		}
 		

@@ -63,7 +63,7 @@ public class scr_cs_loadsavedialog : MonoBehaviour {
 		}
 		
 		// LoadOnly
-		if (this.DialogMode == SaveLoadState.CanSave) {
+		if (this.DialogMode == SaveLoadState.Save) {
 			return;
 		}
 		
@@ -81,7 +81,7 @@ public class scr_cs_loadsavedialog : MonoBehaviour {
 		// The first checked slot wins; with none checked nothing happens.
 		for (int i = 0; i < this.CheckBoxes.Length; i += 1) {
 			if (this.CheckBoxes[i].isChecked) {
-				if (this.DialogMode == SaveLoadState.CanSave) {
+				if (this.DialogMode == SaveLoadState.Save) {
 					// Save
 					this.XMLManager.SaveGameState(Application.persistentDataPath + "/" + this.FilePaths[i], "save_01");
 					this.gameObject.SetActiveRecursively(false);

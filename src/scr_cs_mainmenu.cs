@@ -1,12 +1,6 @@
 using UnityEngine;
 using System.Collections;
 
-public enum MainMenuState
-{
-    IsNew,
-    IsInGame
-}
-
 public class scr_cs_mainmenu : MonoBehaviour
 {
     //The main HUD

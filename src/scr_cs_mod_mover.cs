@@ -124,7 +124,7 @@ public class scr_cs_mod_mover : MonoBehaviour
         // chosen.
         this.audio.clip = FootStepSounds[Random.Range(0, FootStepSounds.Length)];
         
-        if (this.PlayerComponent.Controller != PlayerController.AI_Normal)
+        if (this.PlayerComponent.Controller != PlayerController.AI)
         {
             this.GameManager.GameCamera.CameraFree();
 
@@ -235,7 +235,7 @@ public class scr_cs_mod_mover : MonoBehaviour
 			return;
 		
 		if( this.NavigatorComponent.State != NavigatorState.IsTravelling &&
-            this.PlayerComponent.Controller == PlayerController.AI_Normal)
+            this.PlayerComponent.Controller == PlayerController.AI)
         {
 			AIMove();
             //Reset the distance back to normal

@@ -51,7 +51,7 @@ public class scr_cs_mod_spinwheel : MonoBehaviour
             //Initially MOVE CAMNERA
             GameManager.GameCamera.MoveToObject(SpinnerComponent.CameraAnchor.transform, GameManager.GameCamera.SpinnerDistance, GameManager.GameCamera.SpinnerHeight);
 
-            if (this.PlayerComponent.Controller != PlayerController.AI_Normal)
+            if (this.PlayerComponent.Controller != PlayerController.AI)
             {
                 this.GameManager.GameCamera.CameraFree();
 
@@ -69,7 +69,7 @@ public class scr_cs_mod_spinwheel : MonoBehaviour
 
 		if( HasSpun == false )
 		{
-			if( this.PlayerComponent.Controller != PlayerController.AI_Normal )
+			if( this.PlayerComponent.Controller != PlayerController.AI )
 			{
 				if( !GameManager.InputEnabled )
 					return;

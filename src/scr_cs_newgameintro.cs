@@ -1,12 +1,6 @@
 using UnityEngine;
 using System.Collections;
 
-public enum IntroMode
-{
-    NewGame,
-    LoadGame
-}
-
 /// <summary>
 /// Fades to the logo, moves the camera behind it, then fades back and either welcomes new players
 /// or loads a save.
@@ -118,7 +112,7 @@ public class scr_cs_newgameintro : MonoBehaviour
             //Show the welcome message
             WelcomeMessage.gameObject.SetActiveRecursively(true);
         }
-        else if (Mode == IntroMode.LoadGame)
+        else if (Mode == IntroMode.RestoreGame)
         {
             //Load the file file
             GameManager.LoadGame(FileToLoad);

@@ -126,11 +126,11 @@ public class scr_cs_player : MonoBehaviour
         }
 
         State = PlayerState.IsActive;
-        // Relies on TurnState values being consecutive. Stepping past GameOver ends the turn
+        // Relies on TurnState values being consecutive. Stepping past Final ends the turn
         // instead of posting OnTurnProgress.
         TurnProgress += 1;
 
-        if (TurnProgress > TurnState.GameOver)
+        if (TurnProgress > TurnState.Final)
         {
             EndTurn();
             return;

@@ -222,7 +222,7 @@ public class scr_cs_upgradehouse : MonoBehaviour
 
         // Any space state other than IsAvailable shows the have-entrance text and offers no
         // entrance.
-        if (HouseComponent.SpaceState != scr_space_auction.AuctionSpaceCase.IsAvailable)
+        if (HouseComponent.SpaceState != AuctionSpaceCase.IsAvailable)
         {
             EntranceCostText = HaveEntranceText;
         }

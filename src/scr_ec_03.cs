@@ -4,8 +4,7 @@ using System.Xml.Serialization;
 using UnityEngine;
 
 /// <summary>
-/// Event card that upgrades the first business the holder owns that is below TemperaturaControl
-/// level.
+/// Event card that upgrades the first business the holder owns that is below Level3.
 /// </summary>
 public class scr_ec_03 : scr_event_card
 {
@@ -49,7 +48,7 @@ public class scr_ec_03 : scr_event_card
 
 			// Picks the first house in child order below the cap and stops, so only one business
 			// is upgraded.
-			if (House.Level < scr_cs_auctionhouse.Upgrade_Level.TemperaturaControl)
+			if (House.Level < AuctionHouseLevel.Level3)
             {
 				CanUse = true;
 				HouseToUpgrade = House;

@@ -4,7 +4,7 @@ using System.Xml.Serialization;
 using UnityEngine;
 
 /// <summary>
-/// Event card that removes an upgrade from the first business the holder owns at FireSode level or
+/// Event card that removes an upgrade from the first business the holder owns at Level2 or
 /// higher.
 /// </summary>
 public class scr_ec_05 : scr_event_card
@@ -48,7 +48,7 @@ public class scr_ec_05 : scr_event_card
 			
 			// Only houses that already have at least this upgrade are picked, so RemoveUpgrade has
 			// something to take away.
-			if (House.Level >= scr_cs_auctionhouse.Upgrade_Level.FireSode)
+			if (House.Level >= AuctionHouseLevel.Level2)
             {
 				CanUse = true;
 				HouseToDowngrade = House;

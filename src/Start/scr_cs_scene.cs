@@ -1,0 +1,3 @@
+public static class scr_cs_scene {
+	public static void Build() {}
+}
