@@ -113,7 +113,7 @@ namespace UnityEngine
                     screen.AppendLine("label " + o.name + ": " + Plain(label.text));
                 else if (c is UIInput input)
                     screen.AppendLine("input " + o.name + ": " + input.text);
-                else if (c is UISprite sprite && sprite.spriteName.Length > 0)
+                else if (c is UISprite sprite && sprite.spriteName.Length > 0 && sprite.color.a > 0f)
                     screen.AppendLine("sprite " + o.name + ": " + sprite.spriteName);
                 else if (c is UICheckbox box)
                     screen.AppendLine("checkbox " + o.name + (box.isChecked ? " [x]" : " [ ]"));

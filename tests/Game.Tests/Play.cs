@@ -1,0 +1,81 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Drives the game's own start as a player would: builds the scene, runs frames, clicks and keys.
+/// </summary>
+public static class Play {
+	public static scr_cs_gamemanager Manager;
+
+	// The program's own start, with a fixed seed and saves in a folder of the test's own.
+	public static scr_cs_gamemanager Start(int seed = 1) {
+		string saves = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+		Environment.SetEnvironmentVariable("GAME_DATA_PATH", saves);
+		Engine.ErrorWriter = null;
+		Manager = scr_cs_scene.Build();
+		UnityEngine.Random.InitState(seed);
+		return Manager;
+	}
+
+	public static void Run(float seconds) {
+		Engine.Run(seconds);
+	}
+
+	// Runs frames until the condition holds, or fails after that many seconds of game time.
+	public static void Until(Func<bool> condition, float seconds = 60f, string what = "condition") {
+		for (int i = 0; i < seconds / Engine.Step; i++) {
+			if (condition()) {
+				return;
+			}
+			Engine.Frame();
+		}
+		Assert.True(condition(), "timed out waiting for " + what);
+	}
+
+	public static void Click(string name) {
+		Assert.True(Host.Click(name), "nothing to click named " + name);
+	}
+
+	public static GameObject Object(string name) {
+		foreach (GameObject obj in Engine.Objects) {
+			if (obj.name == name) {
+				return obj;
+			}
+		}
+		throw new ArgumentException("no object named " + name);
+	}
+
+	public static T Get<T>(string name) where T : class {
+		return Object(name).GetComponent<T>();
+	}
+
+	public static bool Shown(string name) {
+		return Host.IsShown(Object(name));
+	}
+
+	public static scr_cs_player Player(int slot) {
+		return Get<scr_cs_player>("Player" + slot);
+	}
+
+	// From the start: the intro, New Game, each slot set to "human", "computer" or "none", the
+	// new-game intro and the welcome message's button.
+	public static void NewGame(params string[] kinds) {
+		Until(() => Shown("NewGame"), 20f, "the main menu");
+		Click("NewGame");
+		foreach (string kind in kinds) {
+			Click(kind == "human" ? "Human" : kind == "computer" ? "Computer" : "NotPlaying");
+			Click("Next");
+		}
+		Until(() => Shown("WelcomeStart"), 20f, "the welcome message");
+		Click("WelcomeStart");
+		Run(0.1f);
+	}
+
+	public static void NoErrors() {
+		Assert.Empty(Engine.Errors);
+	}
+}
