@@ -256,6 +256,7 @@ public static class scr_cs_scene {
 		hud.Rosettes = new string[] { "rosette_1st", "rosette_2nd", "rosette_3rd", "rosette_4th" };
 		hud.StandardCashColor = "[FFFFFF]";
 		hud.NegativeCashColor = "[FF0000]";
+		hud.CashChaseSpeed = 10f;
 		hud.ActionCardCovers = new UISprite[3];
 		hud.ActionCardTitles = new UILabel[3];
 		hud.ActionCardSubtitiles = new UILabel[3];
