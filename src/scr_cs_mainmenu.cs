@@ -255,8 +255,7 @@ public class scr_cs_mainmenu : MonoBehaviour
     //Hides the cancel warning dialog
     public void ExitCancelGame()
     {
-        ShowWarning(false);
-        ShowQuitWarning(false);
+        ShowMenu(true);
     }
 
     //Closes the credits dialog
