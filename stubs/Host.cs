@@ -49,20 +49,22 @@ namespace UnityEngine
         }
 
         // A mouse press for one frame, then OnClick to the object, as NGUI's event camera does. A
-        // world object with a collider is pressed at its point on screen.
+        // world object with a collider is pressed at its point on screen, where the pointer stays;
+        // a widget is pressed off the board, in the screen's corner, and the pointer goes back.
         public static bool Click(string name)
         {
             GameObject target = FindShown(name, IsClickable);
             if (target == null)
                 return false;
-            if (target.GetComponent<BoxCollider>() != null && Camera.main != null)
-            {
-                Vector3 point = Camera.main.WorldToScreenPoint(target.transform.position);
-                Input.mousePosition = new Vector3(point.x, point.y, 0f);
-            }
+            Vector3 pointer = Input.mousePosition;
+            bool world = target.GetComponent<BoxCollider>() != null && Camera.main != null;
+            Vector3 point = world ? Camera.main.WorldToScreenPoint(target.transform.position) : new Vector3(1f, Screen.height - 1f, 0f);
+            Input.mousePosition = new Vector3(point.x, point.y, 0f);
             Input.PressMouse(0);
             Engine.Frame();
             Input.ReleaseMouse(0);
+            if (!world)
+                Input.mousePosition = pointer;
             target.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
             return true;
         }
