@@ -138,7 +138,7 @@ public class scr_ac_07 : scr_event_card
 			for(int j = 0; j < tmpPlayer.AuctionHouses.transform.childCount; ++j)
 			{
 				scr_cs_auctionhouse tmpHouse = tmpPlayer.AuctionHouses.transform.GetChild(j).GetComponent<scr_cs_auctionhouse>();
-				if(tmpHouse.Level < 0)
+				if(tmpHouse.Level <= 0)
 					continue;
 				NumberOfUpgradesOwned++;
 				// The count must strictly exceed the best so far, so on a tie the first player in

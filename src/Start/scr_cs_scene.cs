@@ -894,7 +894,7 @@ public static class scr_cs_scene {
 		Card<scr_ac_01>(actionDeck, "Delay", ac, "Delay", "Miss a turn", CardLevel.Level0, manager, cardShow).NumMissTurns = 1;
 		Card<scr_ac_02>(actionDeck, "Loaded", ac, "Loaded Reels", "Next spin is 1", CardLevel.Level0, manager, cardShow).FixedRoll = 1;
 		scr_ac_04 bonus = Card<scr_ac_04>(actionDeck, "Bonus", ac, "Start Bonus", "A bigger start bonus", CardLevel.Level0, manager, cardShow);
-		bonus.PercentBonus = 50f;
+		bonus.PercentBonus = 0.5f;
 		bonus.StartSpaceComp = startSpace;
 		Card<scr_ac_06>(actionDeck, "Escape", ac, "Escape", "Send the Brigadier away", CardLevel.Level1, manager, cardShow).BrigadierComponent = brigadier;
 		scr_ac_07 sabotage = Card<scr_ac_07>(actionDeck, "Sabotage", ac, "Sabotage", "Take an upgrade", CardLevel.Level1, manager, cardShow);
