@@ -41,6 +41,7 @@ public class scr_cs_navigator : MonoBehaviour
             WaitFor1Pass = true;
 
         // Start up the animation
+        animation.Play();
         AnimState.normalizedTime = NormalizedStartTime;
         AnimState.speed = Speed;
         State = NavigatorState.IsTravelling;

@@ -11,10 +11,9 @@ public class TurnTests {
 		}
 	}
 
+	// Puts the token on a space before its first move, as the cards that move players do.
 	static void Park(scr_cs_player player, string space) {
 		player.CurrentSpace = Play.Object(space);
-		player.animation.Play();
-		player.animation["Take 001"].speed = 0f;
 		player.animation["Take 001"].normalizedTime = Play.Get<scr_cs_space>(space).NormalizedTime;
 	}
 
