@@ -2,19 +2,6 @@ using UnityEngine;
 using Xunit;
 
 public class ActionCardTests {
-	static scr_cs_mod_spinwheel Wheel(int slot) {
-		return Play.Player(slot).GetComponent<scr_cs_mod_spinwheel>();
-	}
-
-	// Waits for the player's spin phase, forces the result and, for a human, spins.
-	static void Spin(int slot, int result) {
-		Play.Until(() => Play.Player(slot).TurnProgress == TurnState.OnRoll, 60f, "the spin of player " + slot);
-		Wheel(slot).AmountToSpin = result;
-		if (Play.Player(slot).Controller == PlayerController.Human) {
-			Host.Key(KeyCode.Space);
-		}
-	}
-
 	// The card into the owner's hand, as the action-card space has it do.
 	static scr_event_card Give(string card, int owner) {
 		GameObject current = Play.Manager.CurrentPlayer;
@@ -52,7 +39,7 @@ public class ActionCardTests {
 	}
 
 	static void EndAlicesTurn() {
-		Spin(1, 6);
+		Play.Spin(1, 6);
 		Play.Until(() => Play.Manager.CurrentPlayer == Play.Player(2).gameObject, 30f, "Bob's turn");
 	}
 
@@ -70,18 +57,18 @@ public class ActionCardTests {
 			}
 		}
 
-		Spin(1, 4);
+		Play.Spin(1, 4);
 		Play.Until(() => Play.Shown("ActionCardContinue"), 30f, "the action card dialog");
 		string screen = Host.Look();
 		Assert.Contains("label ActionCardTitle: Delay", screen);
 		Assert.Contains("label HudCard1Title: Delay", screen);
 		Play.Click("ActionCardContinue");
 
-		Spin(2, 1);
+		Play.Spin(2, 1);
 		Play.Until(() => Play.Shown("UpgradeContinue"), 30f, "Bob's business");
 		Play.Click("UpgradeContinue");
 
-		Spin(1, 7);
+		Play.Spin(1, 7);
 		Play.Until(() => Play.Shown("SelectCard"), 30f, "the card choice");
 		Assert.Contains("label SelectCardTitle: Delay", Host.Look());
 		Play.Click("SelectCard");
@@ -174,7 +161,7 @@ public class ActionCardTests {
 		EndAlicesTurn();
 
 		// Taxes: $1,000 to Alice; Robbery: $1,000 lost; Start Bonus: half the start cash more.
-		Spin(2, 2);
+		Play.Spin(2, 2);
 		Play.Until(() => Play.Manager.CurrentPlayer == cuthbert.gameObject, 30f, "Cuthbert's turn");
 		Assert.Equal(11000f, alice.cash);
 		Assert.Same(Play.Object("StartSpace"), bob.CurrentSpace);
@@ -185,7 +172,7 @@ public class ActionCardTests {
 		Assert.InRange(cuthbert.cash, 8000f, 11999f);
 		Assert.Same(Play.Object("StartSpace"), cuthbert.CurrentSpace);
 		// Credit: $300 for each point of the spin, and no move.
-		Spin(4, 4);
+		Play.Spin(4, 4);
 		Play.Until(() => Play.Manager.CurrentPlayer == alice.gameObject, 30f, "Alice's turn");
 		Assert.Equal(11200f, dorothea.cash);
 		Assert.Same(Play.Object("StartSpace"), dorothea.CurrentSpace);
@@ -236,7 +223,7 @@ public class ActionCardTests {
 		Give("Sabotage", 2);
 		EndAlicesTurn();
 
-		Spin(2, 7);
+		Play.Spin(2, 7);
 		Play.Until(() => Play.Shown("UseCardBubble"), 30f, "the computer's card");
 		Assert.Contains("label UseCardBubbleText: Beatrice / Uses Card / Sabotage / On / Cuthbert", Host.Look());
 		Assert.Same(cuthbert.ActiveCards.transform, Play.Object("Sabotage").transform.parent);

@@ -31,19 +31,6 @@ public class EventCardTests {
 		return Play.Object(card).transform.parent == Play.Object("EventCardDeck").transform;
 	}
 
-	// Waits for the player's spin and spins; a roll above 0 is set first, as a fixed roll is.
-	static void Spin(int slot, int roll) {
-		scr_cs_player player = Play.Player(slot);
-		Play.Until(() => player.State == PlayerState.IsActiveModifier && player.TurnProgress == TurnState.OnRoll
-			&& Play.Manager.InputEnabled, 60f, player.Name + "'s spin");
-		if (roll > 0) {
-			player.GetComponent<scr_cs_mod_spinwheel>().AmountToSpin = roll;
-		}
-		if (player.Controller == PlayerController.Human) {
-			Host.Key(KeyCode.Space, 0.1f);
-		}
-	}
-
 	static void WaitForPreRoll(int slot) {
 		scr_cs_player player = Play.Player(slot);
 		Play.Until(() => player.State <= PlayerState.IsActiveModifier && player.TurnProgress == TurnState.PreRoll, 60f, player.Name + "'s pre-roll");
@@ -53,12 +40,12 @@ public class EventCardTests {
 	// computer, spins to the empty space 6; then it is Archibald's next pre-roll.
 	static scr_cs_player HoldThenNextPreRoll(string card) {
 		OnlyInDeck(card);
-		Spin(1, 2);
+		Play.Spin(1, 2);
 		Play.Until(() => Play.Shown("GetEventCardDialog"), 30f, "the event card dialog");
 		Assert.Contains("label EventCardTitle: " + Play.Get<scr_event_card>(card).Name, Host.Look());
 		Play.Click("EventCardContinue");
 		Assert.Same(Play.Player(1).ActiveCards.transform, Play.Object(card).transform.parent);
-		Spin(2, 6);
+		Play.Spin(2, 6);
 		WaitForPreRoll(1);
 		return Play.Player(1);
 	}
@@ -80,7 +67,7 @@ public class EventCardTests {
 	public void AHumanLandsOnAnEventSpaceSeesTheCardAndPlaysOn() {
 		Begin("human", "computer", "none", "none");
 		OnlyInDeck("Windfall");
-		Spin(1, 2);
+		Play.Spin(1, 2);
 		Play.Until(() => Play.Shown("GetEventCardDialog"), 30f, "the event card dialog");
 		Play.Run(1f);
 		string screen = Host.Look();
@@ -145,7 +132,7 @@ public class EventCardTests {
 		Assert.Equal(0.5f, a.animation["Take 001"].normalizedTime, 3);
 		Assert.Equal(0, a.ActiveCards.transform.childCount);
 		// The next move starts from there: 4 on from space 8 is the empty space 12.
-		Spin(1, 4);
+		Play.Spin(1, 4);
 		Play.Until(() => a.TurnProgress == TurnState.OnSpace, 30f, "the landing");
 		Assert.Same(Play.Object("Space12"), a.CurrentSpace);
 
@@ -153,7 +140,7 @@ public class EventCardTests {
 		OnlyInDeck("Windfall");
 		float bCash = b.cash;
 		Play.Until(() => Play.Manager.CurrentPlayer == b.gameObject, 30f, "Beatrice's turn");
-		Spin(2, 2);
+		Play.Spin(2, 2);
 		Play.Until(() => Play.Shown("EventCardBubble"), 30f, "the event card bubble");
 		Assert.Contains("label EventCardBubbleText: Beatrice / Gets / Chance Event / Collect $500", Host.Look());
 		Assert.False(Play.Shown("GetEventCardDialog"));
@@ -214,7 +201,7 @@ public class EventCardTests {
 		Play.Until(() => a.TurnProgress == TurnState.OnRoll, 20f, "the spin");
 		Assert.Equal(6, a.GetComponent<scr_cs_mod_spinwheel>().AmountToSpin);
 		Assert.True(InDeck("Shortcut"));
-		Spin(1, -1);
+		Play.Spin(1, -1);
 		Play.Until(() => a.TurnProgress == TurnState.OnSpace, 30f, "the landing");
 		Assert.Equal(6, Play.Get<scr_cs_spinner>("Spinner").Result);
 		Assert.Same(Play.Object("Space08"), a.CurrentSpace);
@@ -231,8 +218,8 @@ public class EventCardTests {
 		Assert.Equal(10200f, a.cash);
 		Assert.Same(a.ActiveCards.transform, Play.Object("Dividend").transform.parent);
 
-		Spin(1, 4);
-		Spin(2, 6);
+		Play.Spin(1, 4);
+		Play.Spin(2, 6);
 		WaitForPreRoll(1);
 		Play.Until(() => a.TurnProgress == TurnState.OnRoll, 20f, "the spin");
 		Assert.Equal(10400f, a.cash);

@@ -75,6 +75,20 @@ public static class Play {
 		Run(0.1f);
 	}
 
+	// Waits for the player's spin; a roll above 0 is fixed first, as a card fixes it; a human
+	// then spins with Space, a computer by itself.
+	public static void Spin(int slot, int roll) {
+		scr_cs_player player = Player(slot);
+		Until(() => player.State == PlayerState.IsActiveModifier && player.TurnProgress == TurnState.OnRoll
+			&& Manager.InputEnabled, 60f, player.Name + "'s spin");
+		if (roll > 0) {
+			player.GetComponent<scr_cs_mod_spinwheel>().AmountToSpin = roll;
+		}
+		if (player.Controller == PlayerController.Human) {
+			Host.Key(KeyCode.Space, 0.1f);
+		}
+	}
+
 	public static void NoErrors() {
 		Assert.Empty(Engine.Errors);
 	}

@@ -2,15 +2,6 @@ using UnityEngine;
 using Xunit;
 
 public class TurnTests {
-	// Waits for the player's spin, fixes its result as a card would, and spins with Space.
-	static void Spin(scr_cs_player player, int roll, bool human = true) {
-		Play.Until(() => player.TurnProgress == TurnState.OnRoll && player.State == PlayerState.IsActiveModifier, 20f, "the spin");
-		player.GetComponent<scr_cs_mod_spinwheel>().AmountToSpin = roll;
-		if (human) {
-			Host.Key(KeyCode.Space);
-		}
-	}
-
 	// Puts the token on a space before its first move, as the cards that move players do.
 	static void Park(scr_cs_player player, string space) {
 		player.CurrentSpace = Play.Object(space);
@@ -22,7 +13,7 @@ public class TurnTests {
 		scr_cs_gamemanager manager = Play.Start();
 		Play.NewGame("human", "human", "none", "none");
 		scr_cs_player first = Play.Player(1);
-		Spin(first, 6);
+		Play.Spin(1, 6);
 		Play.Until(() => first.TurnProgress == TurnState.OnMove, 10f, "the move");
 		Play.Run(0.5f);
 		Assert.Same(Play.Object("StartSpace"), first.CurrentSpace);
@@ -45,7 +36,7 @@ public class TurnTests {
 		Play.NewGame("human", "human", "none", "none");
 		scr_cs_player first = Play.Player(1);
 		Park(first, "Space13");
-		Spin(first, 4);
+		Play.Spin(1, 4);
 		Play.Until(() => first.TurnProgress == TurnState.OnMove, 10f, "the move");
 		Host.Key(KeyCode.Space);
 		Play.Run(0.5f);
@@ -66,7 +57,7 @@ public class TurnTests {
 		scr_cs_gamemanager manager = Play.Start();
 		Play.NewGame("computer", "human", "none", "none");
 		scr_cs_player computer = Play.Player(1);
-		Spin(computer, 6, false);
+		Play.Spin(1, 6);
 		Play.Until(() => manager.CurrentPlayer == Play.Player(2).gameObject, 30f, "the human's turn");
 		Play.Run(0.2f);
 
