@@ -2,38 +2,18 @@ using UnityEngine;
 using Xunit;
 
 public class DebtTests {
-	static scr_cs_auctionhouse House(int b) {
-		return Play.Get<scr_cs_auctionhouse>("Business" + b);
-	}
-
-	static GameObject Entrance(int b, int e) {
-		return Play.Object("Business" + b + "Entrance" + e);
-	}
-
 	// Gives the player the house at that level and its entrances, with their worth in assets.
 	static void Own(scr_cs_player player, int b, AuctionHouseLevel level, params int[] entrances) {
-		scr_cs_auctionhouse house = House(b);
+		scr_cs_auctionhouse house = Play.House(b);
 		house.PlayerOwner = player.gameObject;
 		while (house.Level < level) {
 			house.UpgradeHouse();
 			player.AssetValue += house.LevelCosts[(int)house.Level];
 		}
 		foreach (int e in entrances) {
-			Entrance(b, e).SetActiveRecursively(true);
-			player.AssetValue += Entrance(b, e).GetComponent<scr_cs_entrancecard>().EntrancePrice;
+			Play.Entrance(b, e).SetActiveRecursively(true);
+			player.AssetValue += Play.Entrance(b, e).GetComponent<scr_cs_entrancecard>().EntrancePrice;
 		}
-	}
-
-	// A human's spin, once it is that player's roll, forced to that result; the move follows.
-	static void Spin(scr_cs_player player, int roll) {
-		Play.Until(() => Play.Manager.CurrentPlayer == player.gameObject && player.TurnProgress == TurnState.OnRoll
-			&& player.ActiveModifier is scr_cs_mod_spinwheel, 60f, player.Name + "'s spin");
-		player.GetComponent<scr_cs_mod_spinwheel>().AmountToSpin = roll;
-		Host.Key(KeyCode.Space);
-	}
-
-	static string Text(string label) {
-		return Play.Get<UILabel>(label).text;
 	}
 
 	[Fact]
@@ -48,38 +28,38 @@ public class DebtTests {
 
 		// The forced sale: a page for each entrance, then the business.
 		Play.Until(() => Play.Shown("ForcedSaleDialog"), 20f, "the forced sale");
-		Assert.Equal("The Bakery", Text("SaleTitle"));
-		Assert.Equal("Sell Entrance 1 for $600", Text("SaleSubtitle"));
+		Assert.Equal("The Bakery", Play.Text("SaleTitle"));
+		Assert.Equal("Sell Entrance 1 for $600", Play.Text("SaleSubtitle"));
 		Play.Click("SaleNext");
-		Assert.Equal("Sell Entrance 2 for $600", Text("SaleSubtitle"));
+		Assert.Equal("Sell Entrance 2 for $600", Play.Text("SaleSubtitle"));
 		Play.Click("SaleNext");
-		Assert.Equal("Sell Level 1 for $1,750", Text("SaleSubtitle"));
+		Assert.Equal("Sell Level 1 for $1,750", Play.Text("SaleSubtitle"));
 		Play.Click("SalePrevious");
 		Play.Click("SalePrevious");
 		Play.Click("Sell");
 		Assert.False(Play.Shown("ForcedSaleDialog"));
-		Assert.False(Entrance(2, 1).active);
-		Assert.True(Entrance(2, 2).active);
+		Assert.False(Play.Entrance(2, 1).active);
+		Assert.True(Play.Entrance(2, 2).active);
 		Assert.Equal(200f, alice.cash);
 		Assert.Equal(1750f + 600f, alice.AssetValue);
 
 		// Alice goes on to an empty space; Bob lands on her entrance on Space05 and can't pay.
-		Spin(alice, 6);
-		Spin(bob, 2);
+		Play.Spin(1, 6);
+		Play.Spin(2, 2);
 		Play.Until(() => Play.Shown("StayDialog"), 30f, "the stay dialog");
 		Assert.Equal("rosette_2nd", Play.Get<UISprite>("HudRosette").spriteName);
 		Play.Click("StayContinue");
 		Play.Until(() => Play.Shown("BankruptDialog"), 10f, "the bankrupt dialog");
-		Assert.Equal(bob.Name + " is Bankrupt!", Text("BankruptTitle"));
-		Assert.Contains(bob.Name, Text("BankruptText"));
-		Assert.Contains(alice.Name, Text("BankruptText"));
-		Assert.DoesNotContain("<", Text("BankruptText"));
+		Assert.Equal(bob.Name + " is Bankrupt!", Play.Text("BankruptTitle"));
+		Assert.Contains(bob.Name, Play.Text("BankruptText"));
+		Assert.Contains(alice.Name, Play.Text("BankruptText"));
+		Assert.DoesNotContain("<", Play.Text("BankruptText"));
 		Assert.Equal(200f + 350f, alice.cash);
 
 		Play.Click("BankruptOk");
 		Play.Until(() => Play.Shown("WinnerDialog"), 10f, "the winner");
-		Assert.Equal(alice.Name + " is the Winner!", Text("WinnerTitle"));
-		Assert.Contains(alice.Name, Text("WinnerText"));
+		Assert.Equal(alice.Name + " is the Winner!", Play.Text("WinnerTitle"));
+		Assert.Contains(alice.Name, Play.Text("WinnerText"));
 		Assert.False(Play.Shown("HudName"));
 		Assert.Equal(0, manager.Players.transform.childCount);
 		Play.Click("WinnerConfirm");
@@ -91,7 +71,7 @@ public class DebtTests {
 	static string Sales(System.Func<bool> until) {
 		string sales = "", shown = null;
 		Play.Until(() => {
-			string text = Play.Shown("ForcedSaleBubble") ? Text("ForcedSaleBubbleText") + " " + Play.Get<UISprite>("ForcedSaleBubblePicture").spriteName : null;
+			string text = Play.Shown("ForcedSaleBubble") ? Play.Text("ForcedSaleBubbleText") + " " + Play.Get<UISprite>("ForcedSaleBubblePicture").spriteName : null;
 			if (text != null && text != shown) {
 				sales += text.Replace("\n", " ") + "\n";
 			}
@@ -115,8 +95,8 @@ public class DebtTests {
 		string sales = Sales(() => computer.cash >= 0f && !Play.Shown("ForcedSaleBubble"));
 		Assert.Equal(computer.Name + "  [E5C74C]Sells [FFFFFF]Upgrades [E5C74C]For: [FBD53B]$[FFFFFF]1,250 business_2\n", sales);
 		Assert.Equal(250f, computer.cash);
-		Assert.Equal(AuctionHouseLevel.Level1, House(2).Level);
-		Assert.Equal(AuctionHouseLevel.Level3, House(1).Level);
+		Assert.Equal(AuctionHouseLevel.Level1, Play.House(2).Level);
+		Assert.Equal(AuctionHouseLevel.Level3, Play.House(1).Level);
 
 		// A deeper debt, at the next phase: all upgrades, then entrances, then the Bakery itself.
 		computer.cash = -6000f;
@@ -127,9 +107,9 @@ public class DebtTests {
 			"Entrances $500 business_1\nThe Business $1,750 business_2\n",
 			sales.Replace(computer.Name + "  [E5C74C]Sells [FFFFFF]", "").Replace(" [E5C74C]For: [FBD53B]$[FFFFFF]", " $"));
 		Assert.Equal(-6000f + 1250f + 3000f + 1200f + 500f + 1750f, computer.cash);
-		Assert.Null(House(2).PlayerOwner);
-		Assert.Equal(AuctionHouseLevel.Level1, House(1).Level);
-		Assert.False(Entrance(1, 1).active || Entrance(2, 1).active || Entrance(2, 2).active);
+		Assert.Null(Play.House(2).PlayerOwner);
+		Assert.Equal(AuctionHouseLevel.Level1, Play.House(1).Level);
+		Assert.False(Play.Entrance(1, 1).active || Play.Entrance(2, 1).active || Play.Entrance(2, 2).active);
 		Assert.Equal(1500f, computer.AssetValue);
 		Play.NoErrors();
 	}
@@ -140,23 +120,23 @@ public class DebtTests {
 		Play.NewGame("human", "computer", "computer", "computer");
 		scr_cs_player human = Play.Player(1), second = Play.Player(2), third = Play.Player(3);
 		second.cash = -100f;
-		Spin(human, 6);
+		Play.Spin(1, 6);
 
 		// With nothing to sell the computer is bankrupt; at its turn's end it leaves the ring.
 		Play.Until(() => Play.Shown("BankruptDialog"), 30f, "the bankrupt dialog");
-		Assert.Equal(second.Name + " is Bankrupt!", Text("BankruptTitle"));
+		Assert.Equal(second.Name + " is Bankrupt!", Play.Text("BankruptTitle"));
 		Play.Click("BankruptOk");
 		Play.Until(() => manager.CurrentPlayer == third.gameObject, 10f, "the next turn");
 		Assert.Equal(3, manager.Players.transform.childCount);
 		Assert.Same(manager.SleepingPlayers.transform, second.transform.parent);
 		Assert.Same(third.gameObject, human.NextPlayer);
 		Assert.Same(human.gameObject, third.PreviousPlayer);
-		Assert.Equal(third.Name, Text("HudName"));
+		Assert.Equal(third.Name, Play.Text("HudName"));
 
 		// The human goes the same way: two computers are left and the main menu opens.
 		human.cash = -5000f;
 		Play.Until(() => Play.Shown("BankruptDialog"), 120f, "the human's bankruptcy");
-		Assert.Equal(human.Name + " is Bankrupt!", Text("BankruptTitle"));
+		Assert.Equal(human.Name + " is Bankrupt!", Play.Text("BankruptTitle"));
 		Play.Click("BankruptOk");
 		Play.Until(() => Play.Shown("NewGame"), 10f, "the main menu");
 		Assert.False(Play.Shown("WinnerDialog"));

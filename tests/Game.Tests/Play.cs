@@ -75,12 +75,27 @@ public static class Play {
 		Run(0.1f);
 	}
 
-	// Waits for the player's spin; a roll above 0 is fixed first, as a card fixes it; a human
-	// then spins with Space, a computer by itself.
-	public static void Spin(int slot, int roll) {
+	public static scr_cs_auctionhouse House(int b) {
+		return Get<scr_cs_auctionhouse>("Business" + b);
+	}
+
+	public static GameObject Entrance(int b, int e) {
+		return Object("Business" + b + "Entrance" + e);
+	}
+
+	public static string Text(string label) {
+		return Get<UILabel>(label).text;
+	}
+
+	// Waits for the player's spin; the player is put on that space and a roll above 0 is fixed
+	// first, as a card fixes it; a human then spins with Space, a computer by itself.
+	public static void Spin(int slot, int roll, string from = null) {
 		scr_cs_player player = Player(slot);
 		Until(() => player.State == PlayerState.IsActiveModifier && player.TurnProgress == TurnState.OnRoll
 			&& Manager.InputEnabled, 60f, player.Name + "'s spin");
+		if (from != null) {
+			player.CurrentSpace = Object(from);
+		}
 		if (roll > 0) {
 			player.GetComponent<scr_cs_mod_spinwheel>().AmountToSpin = roll;
 		}
