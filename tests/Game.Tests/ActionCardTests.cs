@@ -29,15 +29,6 @@ public class ActionCardTests {
 		player.animation["Take 001"].normalizedTime = space / 16f;
 	}
 
-	static scr_cs_auctionhouse Own(int business, int slot, int upgrades) {
-		scr_cs_auctionhouse house = Play.Get<scr_cs_auctionhouse>("Business" + business);
-		house.PlayerOwner = Play.Player(slot).gameObject;
-		for (int i = 0; i <= upgrades; i++) {
-			house.UpgradeHouse();
-		}
-		return house;
-	}
-
 	static void EndAlicesTurn() {
 		Play.Spin(1, 6);
 		Play.Until(() => Play.Manager.CurrentPlayer == Play.Player(2).gameObject, 30f, "Bob's turn");
@@ -214,9 +205,9 @@ public class ActionCardTests {
 		Play.Start(8);
 		Play.NewGame("human", "computer", "computer", "computer");
 		scr_cs_player bob = Play.Player(2), cuthbert = Play.Player(3);
-		scr_cs_auctionhouse upgraded = Own(3, 3, 1);
-		Own(4, 4, 0);
-		Own(5, 4, 0);
+		scr_cs_auctionhouse upgraded = Play.Own(Play.Player(3), 3, AuctionHouseLevel.Level2);
+		Play.Own(Play.Player(4), 4, AuctionHouseLevel.Level1);
+		Play.Own(Play.Player(4), 5, AuctionHouseLevel.Level1);
 		// Delay scores 10, Sabotage 40; Escape would score 50 but can't be used.
 		Give("Delay", 2);
 		Give("Escape", 2);

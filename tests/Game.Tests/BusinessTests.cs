@@ -11,14 +11,6 @@ public class BusinessTests {
 		return player;
 	}
 
-	// Gives the house to the player at that level, as buying and upgrading does.
-	static void Own(scr_cs_auctionhouse house, scr_cs_player player, AuctionHouseLevel level) {
-		house.PlayerOwner = player.gameObject;
-		while (house.Level < level) {
-			house.UpgradeHouse();
-		}
-	}
-
 	static int Completions;
 
 	class Listener : MonoBehaviour {
@@ -131,7 +123,7 @@ public class BusinessTests {
 		// A rival's entrance on the Bakery's other space (Space05) leaves it one free space.
 		Play.House(2).RemoveUpgrade();
 		computer.cash = 5000f;
-		Own(Play.House(3), Play.Player(2), AuctionHouseLevel.Level1);
+		Play.Own(Play.Player(2), 3, AuctionHouseLevel.Level1);
 		Play.Entrance(3, 1).SetActiveRecursively(true);
 		Land("Space03");
 		Assert.Same(computer.gameObject, Play.House(1).PlayerOwner);
@@ -166,7 +158,7 @@ public class BusinessTests {
 		Play.Run(0.1f);
 		NotificationCentre.AddObserver(new GameObject("Listener").AddComponent<Listener>(), "OnSpaceComplete");
 		scr_cs_player computer = Computer(manager, 10000f);
-		Own(Play.House(2), computer, AuctionHouseLevel.Level1);
+		Play.Own(computer, 2, AuctionHouseLevel.Level1);
 
 		// Its Bakery has no entrance on Space03 yet: it builds one and leaves the Tea Room.
 		Land("Space03");
@@ -220,7 +212,7 @@ public class BusinessTests {
 		scr_cs_player player = Play.Player(1);
 		scr_cs_auctionhouse house = Play.House(2);
 		MeshRenderer anchor = house.Anchor.GetComponent<MeshRenderer>();
-		Own(house, player, AuctionHouseLevel.Level3);
+		Play.Own(player, 2, AuctionHouseLevel.Level3);
 		Assert.Equal(3, Changes);
 		Assert.Equal("anchor_level_3", anchor.material.name);
 		Assert.Same(player.GetComponent<MeshRenderer>().material, Play.Get<MeshRenderer>("Business2Flag").material);

@@ -5,11 +5,10 @@ public class DebtTests {
 	// Gives the player the house at that level and its entrances, with their worth in assets.
 	static void Own(scr_cs_player player, int b, AuctionHouseLevel level, params int[] entrances) {
 		scr_cs_auctionhouse house = Play.House(b);
-		house.PlayerOwner = player.gameObject;
-		while (house.Level < level) {
-			house.UpgradeHouse();
-			player.AssetValue += house.LevelCosts[(int)house.Level];
+		for (int l = (int)house.Level + 1; l <= (int)level; l++) {
+			player.AssetValue += house.LevelCosts[l];
 		}
+		Play.Own(player, b, level);
 		foreach (int e in entrances) {
 			Play.Entrance(b, e).SetActiveRecursively(true);
 			player.AssetValue += Play.Entrance(b, e).GetComponent<scr_cs_entrancecard>().EntrancePrice;

@@ -50,15 +50,6 @@ public class EventCardTests {
 		return Play.Player(1);
 	}
 
-	static scr_cs_auctionhouse Own(scr_cs_player player, string business, int upgrades) {
-		scr_cs_auctionhouse house = Play.Get<scr_cs_auctionhouse>(business);
-		house.PlayerOwner = player.gameObject;
-		for (int i = 0; i < upgrades; i++) {
-			house.UpgradeHouse();
-		}
-		return house;
-	}
-
 	static void Land() {
 		Play.Object("Space02").SendMessage("ActivateSpace");
 	}
@@ -173,7 +164,7 @@ public class EventCardTests {
 		}
 
 		// A business at its first level can be upgraded but has no upgrade to lose.
-		scr_cs_auctionhouse house = Own(a, "Business3", 1);
+		scr_cs_auctionhouse house = Play.Own(a, 3, AuctionHouseLevel.Level1);
 		OnlyInDeck("Renovation", "Fire");
 		Land();
 		Assert.Contains("label EventCardTitle: Renovation", Host.Look());
@@ -230,7 +221,7 @@ public class EventCardTests {
 	[Fact]
 	public void RenovationUpgradesAndFireTakesAnUpgradeAtTheNextPreRollThenGoBack() {
 		Begin("human", "computer", "none", "none");
-		scr_cs_auctionhouse house = Own(Play.Player(1), "Business3", 1);
+		scr_cs_auctionhouse house = Play.Own(Play.Player(1), 3, AuctionHouseLevel.Level1);
 		scr_cs_player a = HoldThenNextPreRoll("Renovation");
 		Assert.Equal(AuctionHouseLevel.Level1, house.Level);
 		Play.Until(() => Play.Shown("HouseSheetDialog") && house.Level == AuctionHouseLevel.Level2, 20f, "the upgrade");
@@ -240,7 +231,7 @@ public class EventCardTests {
 		Assert.True(InDeck("Renovation"));
 
 		Begin("human", "computer", "none", "none");
-		house = Own(Play.Player(1), "Business3", 2);
+		house = Play.Own(Play.Player(1), 3, AuctionHouseLevel.Level2);
 		a = HoldThenNextPreRoll("Fire");
 		Assert.Equal(AuctionHouseLevel.Level2, house.Level);
 		Play.Until(() => a.TurnProgress == TurnState.OnRoll, 30f, "the spin");

@@ -83,6 +83,16 @@ public static class Play {
 		return Object("Business" + b + "Entrance" + e);
 	}
 
+	// Gives the business to the player at that level, as buying and upgrading does.
+	public static scr_cs_auctionhouse Own(scr_cs_player player, int b, AuctionHouseLevel level) {
+		scr_cs_auctionhouse house = House(b);
+		house.PlayerOwner = player.gameObject;
+		while (house.Level < level) {
+			house.UpgradeHouse();
+		}
+		return house;
+	}
+
 	public static string Text(string label) {
 		return Get<UILabel>(label).text;
 	}
