@@ -277,8 +277,7 @@ namespace UnityEngine
         S,
         W,
         Minus,
-        Equals,
-        Return
+        Equals
     }
 
     public static class Input

@@ -194,7 +194,6 @@ namespace UnityEngine
                 case "right": key = KeyCode.RightArrow; return true;
                 case "up": key = KeyCode.UpArrow; return true;
                 case "down": key = KeyCode.DownArrow; return true;
-                case "enter": key = KeyCode.Return; return true;
             }
             return Enum.TryParse(name, true, out key) && key != KeyCode.None;
         }

@@ -27,8 +27,6 @@ public static class scr_cs_scene {
 		new Color(0.8f, 0.1f, 0.1f), new Color(0.1f, 0.3f, 0.8f), new Color(0.1f, 0.6f, 0.2f), new Color(0.9f, 0.7f, 0.1f)
 	};
 
-	static int NumClips;
-
 	static GameObject Make(string name, GameObject parent = null) {
 		GameObject obj = new GameObject(name);
 		if (parent) {
@@ -60,7 +58,6 @@ public static class scr_cs_scene {
 	}
 
 	static AudioClip Clip(string name, float length = 1f) {
-		NumClips++;
 		return new AudioClip(name, length);
 	}
 
@@ -533,9 +530,6 @@ public static class scr_cs_scene {
 		selectPlayer.LeftArrow = Button<scr_cs_previousbutton>("SelectPlayerPrevious", selectPlayerObj).gameObject;
 		selectPlayer.RightArrow = Button<scr_cs_upgrade_nextbutton>("SelectPlayerNext", selectPlayerObj).gameObject;
 		Button<scr_cs_select_button>("SelectPlayer", selectPlayerObj);
-		GameObject selectPlayerHelp = Make("SelectPlayerHelp", selectPlayerObj);
-		Label("SelectPlayerHelpText", selectPlayerHelp, "Choose the player the card is played on");
-		Button<scr_cs_togglechildren>("SelectPlayerHelpButton", selectPlayerObj).Node = selectPlayerHelp;
 		selectPlayerObj.SetActiveRecursively(false);
 
 		GameObject selectCardObj = Make("SelectActionCardDialog");
@@ -715,10 +709,8 @@ public static class scr_cs_scene {
 			player.PlayerColor = PlayerColors[p];
 			player.Controller = PlayerController.Human;
 			player.StartingCash = 10000f;
-			player.cash = player.StartingCash;
 			player.BankruptMinimum = 0f;
 			player.MaximumCardLevel = CardLevel.Level2;
-			player.CurrentSpace = spaces[0];
 			player.GameManager = manager;
 			player.StartPhase = TurnState.Start;
 			manager.PlayerComponentList[p] = player;
