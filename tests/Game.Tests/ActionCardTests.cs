@@ -20,15 +20,6 @@ public class ActionCardTests {
 		return c;
 	}
 
-	static void Place(int slot, int space) {
-		scr_cs_player player = Play.Player(slot);
-		player.CurrentSpace = space == 0 ? Play.Object("StartSpace") : Play.Object("Space" + space.ToString("00"));
-		// Parked on its space as a loaded game parks it.
-		player.animation.Play();
-		player.animation["Take 001"].speed = 0;
-		player.animation["Take 001"].normalizedTime = space / 16f;
-	}
-
 	static void EndAlicesTurn() {
 		Play.Spin(1, 6);
 		Play.Until(() => Play.Manager.CurrentPlayer == Play.Player(2).gameObject, 30f, "Bob's turn");
@@ -111,7 +102,7 @@ public class ActionCardTests {
 		Play.Start(5);
 		Play.NewGame("human", "computer", "computer", "computer");
 		scr_cs_player bob = Play.Player(2), cuthbert = Play.Player(3), dorothea = Play.Player(4);
-		Place(2, 5);
+		Play.Place(2, 5);
 		Use("Loaded", 1, 2);
 		Use("Delay", 1, 3);
 		Use("ExtraTurn", 1, 4);
@@ -143,7 +134,7 @@ public class ActionCardTests {
 		Play.Start(6);
 		Play.NewGame("human", "computer", "computer", "computer");
 		scr_cs_player alice = Play.Player(1), bob = Play.Player(2), cuthbert = Play.Player(3), dorothea = Play.Player(4);
-		Place(2, 14);
+		Play.Place(2, 14);
 		Use("Taxes", 1, 2);
 		Use("Robbery", 1, 2);
 		Use("Bonus", 1, 2);
@@ -175,7 +166,7 @@ public class ActionCardTests {
 		Play.Start(7);
 		Play.NewGame("human", "computer", "computer", "computer");
 		scr_cs_player alice = Play.Player(1), bob = Play.Player(2), cuthbert = Play.Player(3), dorothea = Play.Player(4);
-		Place(4, 9);
+		Play.Place(4, 9);
 
 		Use("Teleport", 1, 2);
 		Assert.Equal(bob.CurrentSpace.GetComponent<scr_cs_space>().NormalizedTime, bob.animation["Take 001"].normalizedTime);

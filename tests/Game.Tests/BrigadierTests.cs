@@ -10,10 +10,7 @@ public class BrigadierTests {
 		scr_cs_brigadier brigadier = Play.Get<scr_cs_brigadier>("Brigadier");
 		first.StartSpacePasses = 1;
 		Play.Player(2).StartSpacePasses = 2;
-		first.CurrentSpace = Play.Object("Space13");
-		first.animation.Play();
-		first.animation["Take 001"].speed = 0f;
-		first.animation["Take 001"].normalizedTime = 13f / 16f;
+		Play.Place(1, 13);
 		Play.Until(() => first.TurnProgress == TurnState.OnRoll && first.State == PlayerState.IsActiveModifier, 20f, "the spin");
 		Assert.False(brigadier.gameObject.active);
 		first.GetComponent<scr_cs_mod_spinwheel>().AmountToSpin = 4;

@@ -97,6 +97,15 @@ public static class Play {
 		return Get<UILabel>(label).text;
 	}
 
+	// Puts the player on that space, parked as a loaded game parks it.
+	public static void Place(int slot, int space) {
+		scr_cs_player player = Player(slot);
+		player.CurrentSpace = space == 0 ? Object("StartSpace") : Object("Space" + space.ToString("00"));
+		player.animation.Play();
+		player.animation["Take 001"].speed = 0;
+		player.animation["Take 001"].normalizedTime = space / 16f;
+	}
+
 	// Waits for the player's spin; the player is put on that space and a roll above 0 is fixed
 	// first, as a card fixes it; a human then spins with Space, a computer by itself.
 	public static void Spin(int slot, int roll, string from = null) {
