@@ -103,7 +103,7 @@ public class scr_cs_brigadier : MonoBehaviour {
 		
 		scr_cs_player PlayerComp = ChaseObject.gameObject.GetComponent<scr_cs_player>();
 		
-		// Picks a random player child, which can land on a finished player again.
+		// Picks a random child of Players, which the removed player has already left.
 		if(PlayerComp.State >= PlayerState.IsRemoved)
 			SetChaseObject(GameManager.Players.transform.GetChild(Random.Range(0, GameManager.Players.transform.childCount)).gameObject);
 	}

@@ -47,14 +47,17 @@ public class scr_cs_loadsavedialog : MonoBehaviour {
 				// Load XML, get time and apply to labels.
 				XmlSerializer xmles = new XmlSerializer(typeof(SaveState));
 				FileStream ms = new FileStream(Application.persistentDataPath + "/" + FilePaths[i], FileMode.Open);
-				XmlReaderSettings xmlsettings = new XmlReaderSettings();
-				// With no resolver, external references in the save file are not fetched.
-				xmlsettings.XmlResolver = null;
-				XmlReader xmlreader = XmlReader.Create(ms, xmlsettings);
-				SaveState SaveBJ = (SaveState)xmles.Deserialize(xmlreader);
-				// The label shows the save's stored date and time.
-				this.CheckBoxLabels[i].text = "Save: " + SaveBJ.StateDate + " " + SaveBJ.StateTime;
-				ms.Close();
+				try {
+					XmlReaderSettings xmlsettings = new XmlReaderSettings();
+					// With no resolver, external references in the save file are not fetched.
+					xmlsettings.XmlResolver = null;
+					XmlReader xmlreader = XmlReader.Create(ms, xmlsettings);
+					SaveState SaveBJ = (SaveState)xmles.Deserialize(xmlreader);
+					// The label shows the save's stored date and time.
+					this.CheckBoxLabels[i].text = "Save: " + SaveBJ.StateDate + " " + SaveBJ.StateTime;
+				} finally {
+					ms.Close();
+				}
 				
 				isempty += 1;
 			} else {

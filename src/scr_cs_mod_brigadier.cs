@@ -101,6 +101,7 @@ public class scr_cs_mod_brigadier : MonoBehaviour {
 		this.enabled = false;
 		PlayerComponent.NumActiveModifiers--;
 		PlayerComponent.ActiveModifier = null;
+		Active = false;
 	}
 	
 	void ResetModifier ()
@@ -123,9 +124,12 @@ public class scr_cs_mod_brigadier : MonoBehaviour {
 		yield return new WaitForSeconds(AIWaitBubbleDuration);
 		
 		BrigadierBubbleWindowComponent.gameObject.SetActiveRecursively(false);
-		// Computer players end the modifier after the bubble. Human players end it through the
-		// dialog close notification.
-		DeactivateModifier();
+		// Computer players end the modifier after the bubble, unless a Reset already has. Human
+		// players end it through the dialog close notification.
+		if (Active)
+		{
+			DeactivateModifier();
+		}
 		yield break;
 		 
 	}

@@ -150,6 +150,10 @@ public class scr_cs_mod_cardmanager : MonoBehaviour
 	//Card Modifier Managers will call this when they are done Processing cards.
 	private void OnCardPhaseComplete()
 	{
+		// Every manager hears each card's completion, so only the running one takes it.
+		if( this.Active == false )
+			return;
+
 		// Once in the action-card phase a completion ends the modifier; in the event-card phase it
 		// continues to the next card.
 		if( this.CurrentCardProcess == CardProcessLevel.ActionCards )
@@ -185,8 +189,8 @@ public class scr_cs_mod_cardmanager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Picks the usable card with the highest CardScore; ties keep the earlier card. Card stays
-	/// null if no card is usable.
+	/// Picks the usable card with the highest CardScore; ties keep the earlier card. With no usable
+	/// card the modifier ends and no card is played.
 	/// </summary>
 	private IEnumerator AI_UseCard()
 	{
@@ -206,6 +210,12 @@ public class scr_cs_mod_cardmanager : MonoBehaviour
 			}
 			else if( TmpCard.CardScore > Card.CardScore && TmpCard.CanUse )
 				Card = TmpCard;
+		}
+
+		if( Card == null )
+		{
+			DeactivateModifier();
+			yield break;
 		}
 
 		//Get the card mod component
@@ -239,8 +249,10 @@ public class scr_cs_mod_cardmanager : MonoBehaviour
 
 		this.UseCardBubbleWindowComponent.gameObject.SetActiveRecursively(false);
 
-		// Ends the modifier directly rather than waiting for OnCardPhaseComplete.
-		DeactivateModifier();
+		// Ends the modifier directly rather than waiting for OnCardPhaseComplete, unless a Reset
+		// already has.
+		if( Active != false )
+			DeactivateModifier();
 	}
 
 	/// <summary>

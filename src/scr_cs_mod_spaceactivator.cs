@@ -85,9 +85,11 @@ public class scr_cs_mod_spaceactivator : MonoBehaviour
 	//Wait for a little while then go
 	private System.Collections.IEnumerator EndSpaceModifier()
 	{
-		// Delays handing control back by SpaceActivateDelay so the space result stays visible.
+		// Delays handing control back by SpaceActivateDelay so the space result stays visible. If a
+		// Reset came during the delay, it has already ended the modifier.
 		yield return new WaitForSeconds(SpaceActivateDelay);
-		DeactivateModifier();
+		if( ((bool)Active) != false )
+			DeactivateModifier();
 	}
 
 

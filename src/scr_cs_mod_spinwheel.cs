@@ -152,6 +152,7 @@ public class scr_cs_mod_spinwheel : MonoBehaviour
 		//Tell User that an operation is completed
 		this.PlayerComponent.NumActiveModifiers --;
 		this.PlayerComponent.ActiveModifier = null;
+		this.Active = false;
 
         // Keeps any zoom the user applied while at the spinner for the next spin.
         this.GameManager.GameCamera.SpinnerHeight = this.GameManager.GameCamera.height;

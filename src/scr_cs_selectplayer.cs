@@ -58,19 +58,20 @@ public class scr_cs_selectplayer : MonoBehaviour
         //Start from the top of the list
         PlayerIndex = 0;
 
+        //Show the dialog
+        gameObject.SetActiveRecursively(true);
+
         //Is there only one player left?
         if (PlayerList.Count <= 1)
         {
-            // Arrows hide with one target or none, and are not turned back on here.
+            // Arrows hide with one target or none; showing the dialog above turns them back on
+            // otherwise.
             LeftArrow.SetActiveRecursively(false);
             RightArrow.SetActiveRecursively(false);
         }
 
         //Show the player
         ShowPlayer(PlayerIndex);
-        
-        //Show the dialog
-        gameObject.SetActiveRecursively(true);
         
         //Hide the GameManager input
         GameManager.InputEnabled = false;

@@ -245,11 +245,18 @@ public class scr_cs_upgradehouse : MonoBehaviour
     }
 
     /// <summary>
-    /// Flips between pages 0 and 1, so paging covers at most two entrances.
+    /// Pages on to the next entrance whose house is unowned or the current player's, wrapping at
+    /// the end.
     /// </summary>
     public void NextPage()
     {
-        IndexCurrentHouse = (IndexCurrentHouse == 0) ? 1 : 0;
+        scr_cs_auctionhouse AH;
+        do
+        {
+            IndexCurrentHouse = (IndexCurrentHouse + 1) % SpaceComponent.Entrances.Length;
+            AH = SpaceComponent.Entrances[IndexCurrentHouse].GetComponent<scr_cs_entrancecard>().AuctionHouse.GetComponent<scr_cs_auctionhouse>();
+        }
+        while (AH.PlayerOwner != null && (AH.PlayerOwner).name != (PlayerComponent.gameObject).name);
         ShowPage(IndexCurrentHouse);
     }
 

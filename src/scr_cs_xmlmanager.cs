@@ -21,33 +21,45 @@ public class scr_cs_xmlmanager : MonoBehaviour {
 	{
 		SaveState StateObj = new SaveState();
 		XmlSerializer serializer = new XmlSerializer(typeof(SaveState));
-		FileStream stream = new FileStream(DestFile, FileMode.Create);
 		StateObj.StateName = Name;
 		// Date and time are plain text for display. The "hh" format is a 12-hour clock with no
 		// AM/PM marker.
 		StateObj.StateDate = DateTime.Now.ToString("MM/dd/yyyy");
 		StateObj.StateTime = DateTime.Now.ToString("hh:mm:ss");
 		GameManager.BuildSaveState(ref StateObj);
-		serializer.Serialize(stream, StateObj);
-		stream.Close();
+		// The file is opened only once the state is built, so a failure there leaves the old save.
+		FileStream stream = new FileStream(DestFile, FileMode.Create);
+		try
+		{
+			serializer.Serialize(stream, StateObj);
+		}
+		finally
+		{
+			stream.Close();
+		}
 	}
 	
 	public void LoadGameState(string DestFile)
 	{
 		XmlSerializer serializer = new XmlSerializer(typeof(SaveState));
 		FileStream stream = new FileStream(DestFile, FileMode.Open);
-		XmlReaderSettings settings = new XmlReaderSettings();
-		// DTD processing is refused and external resolution disabled, so a save file cannot pull
-		// in external entities.
-		settings.ProhibitDtd = true;
-		settings.XmlResolver = null;
-		XmlReader reader = XmlReader.Create(stream, settings);
-		SaveState Obj = serializer.Deserialize(reader) as SaveState;
-		// The stream is closed only after the state is applied. An exception in deserialising or
-		// applying leaves it open.
-		GameManager.LoadSaveState(Obj);
-		
-		stream.Close();
+		try
+		{
+			XmlReaderSettings settings = new XmlReaderSettings();
+			// DTD processing is refused and external resolution disabled, so a save file cannot
+			// pull in external entities.
+			settings.ProhibitDtd = true;
+			settings.XmlResolver = null;
+			XmlReader reader = XmlReader.Create(stream, settings);
+			SaveState Obj = serializer.Deserialize(reader) as SaveState;
+			// The stream is closed only after the state is applied, and also when deserialising or
+			// applying fails.
+			GameManager.LoadSaveState(Obj);
+		}
+		finally
+		{
+			stream.Close();
+		}
 	}
 
 }

@@ -59,6 +59,8 @@ public class ActionCardTests {
 		Assert.Contains("label SelectPlayerName: Beatrice", Host.Look());
 		Play.Click("SelectPlayer");
 		Assert.Same(bob.ActiveCards.transform, Play.Object("Delay").transform.parent);
+		// Only Alice's card phase ends; Bob's, idle, is left alone.
+		Assert.Equal(0, bob.NumActiveModifiers);
 
 		// Bob's next turn: the card shows, and he misses it without spinning.
 		GameObject bobSpace = bob.CurrentSpace;
@@ -213,6 +215,12 @@ public class ActionCardTests {
 		// Cuthbert's next turn takes his upgrade.
 		Play.Until(() => cuthbert.TurnProgress == TurnState.OnRoll, 60f, "Cuthbert's spin");
 		Assert.Equal(AuctionHouseLevel.Level1, upgraded.Level);
+
+		// A seven with no usable card: Sabotage finds no upgrade to take, and the turn goes on.
+		Give("Sabotage", 3);
+		Play.Spin(3, 7);
+		Play.Until(() => Play.Manager.CurrentPlayer == Play.Player(4).gameObject, 30f, "Dorothea's turn");
+		Assert.Same(cuthbert.ActionCards.transform, Play.Object("Sabotage").transform.parent);
 		Play.NoErrors();
 	}
 

@@ -118,14 +118,19 @@ public class DebtTests {
 		scr_cs_gamemanager manager = Play.Start();
 		Play.NewGame("human", "computer", "computer", "computer");
 		scr_cs_player human = Play.Player(1), second = Play.Player(2), third = Play.Player(3);
-		second.cash = -100f;
 		Play.Spin(1, 6);
 
-		// With nothing to sell the computer is bankrupt; at its turn's end it leaves the ring.
+		// With nothing to sell the computer is bankrupt after its spin; at its turn's end it
+		// leaves the ring.
+		Play.Until(() => second.TurnProgress == TurnState.OnMove, 30f, "the computer's move");
+		second.cash = -100f;
 		Play.Until(() => Play.Shown("BankruptDialog"), 30f, "the bankrupt dialog");
 		Assert.Equal(second.Name + " is Bankrupt!", Play.Text("BankruptTitle"));
+		float spinnerHeight = manager.GameCamera.SpinnerHeight;
 		Play.Click("BankruptOk");
 		Play.Until(() => manager.CurrentPlayer == third.gameObject, 10f, "the next turn");
+		// Leaving keeps the spinner's view as the last spin left it.
+		Assert.Equal(spinnerHeight, manager.GameCamera.SpinnerHeight);
 		Assert.Equal(3, manager.Players.transform.childCount);
 		Assert.Same(manager.SleepingPlayers.transform, second.transform.parent);
 		Assert.Same(third.gameObject, human.NextPlayer);
