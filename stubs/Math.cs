@@ -19,7 +19,6 @@ namespace UnityEngine
         {
             return new Vector2(v.x, v.y);
         }
-
     }
 
     public struct Vector3
