@@ -8,7 +8,6 @@ using System.Collections.Generic;
 /// </summary>
 public class scr_ac_07 : scr_event_card
 {
-	// Fields
 	public GameObject AuctionHouseSheetDialog;
 	public scr_cs_housesheet HouseSheetComponent;
 	/// <summary>
@@ -21,7 +20,6 @@ public class scr_ac_07 : scr_event_card
 	/// </summary>
 	public float WaitForUpgrade = 1.0f;
 	
-	// Methods
 	// Use this for initialization
 	void Start ()
 	{
@@ -43,8 +41,8 @@ public class scr_ac_07 : scr_event_card
 		ShouldDisconnect = false;
 		
 		PlayerComponent = GameManager.CurrentPlayer.GetComponent<scr_cs_player>();
-		scr_cs_mod_cardmanager EventCardParent = PlayerComponent.GetComponent<scr_cs_mod_cardmanager>();
-		transform.parent = EventCardParent.ActionCardList.transform;
+		scr_cs_mod_cardmanager CardManager = PlayerComponent.GetComponent<scr_cs_mod_cardmanager>();
+		transform.parent = CardManager.ActionCardList.transform;
 	}
 	
 	/// <summary>

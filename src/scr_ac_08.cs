@@ -7,10 +7,8 @@ using System.Collections.Generic;
 /// </summary>
 public class scr_ac_08 : scr_event_card
 {
-	// Fields
 	public GameObject NextPlayer;
 	
-	// Methods
 	// Use this for initialization
 	void Start ()
 	{
@@ -28,8 +26,8 @@ public class scr_ac_08 : scr_event_card
 		ShouldDisconnect = false;
 		
 		PlayerComponent = GameManager.CurrentPlayer.GetComponent<scr_cs_player>();
-		scr_cs_mod_cardmanager EventCardParent = PlayerComponent.GetComponent<scr_cs_mod_cardmanager>();
-		transform.parent = EventCardParent.ActionCardList.transform;
+		scr_cs_mod_cardmanager CardManager = PlayerComponent.GetComponent<scr_cs_mod_cardmanager>();
+		transform.parent = CardManager.ActionCardList.transform;
 	}	
 	
 	/// <summary>

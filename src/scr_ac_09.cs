@@ -9,7 +9,6 @@ using System;
 /// </summary>
 public class scr_ac_09 : scr_event_card
 {
-	// Fields
 	public int MinRange = -2000;
 	/// <summary>
 	/// The integer form of Random.Range excludes the upper bound, so results run from MinRange to
@@ -17,7 +16,6 @@ public class scr_ac_09 : scr_event_card
 	/// </summary>
 	public int MaxRange = 2000;
 	
-	// Methods
 	// Use this for initialization
 	void Start ()
 	{
@@ -35,8 +33,8 @@ public class scr_ac_09 : scr_event_card
 		ShouldDisconnect = false;
 	
 		PlayerComponent = GameManager.CurrentPlayer.GetComponent<scr_cs_player>();
-		scr_cs_mod_cardmanager EventCardParent = PlayerComponent.GetComponent<scr_cs_mod_cardmanager>();
-		transform.parent = EventCardParent.ActionCardList.transform;	
+		scr_cs_mod_cardmanager CardManager = PlayerComponent.GetComponent<scr_cs_mod_cardmanager>();
+		transform.parent = CardManager.ActionCardList.transform;	
 	}
 	
 	public IEnumerator UpdateCard()

@@ -8,7 +8,6 @@ using System;
 /// </summary>
 public class scr_ac_10 : scr_event_card
 {
-	// Fields
 	public scr_cs_spinner GameSpinner;
 	/// <summary>
 	/// Marks that a credit was paid this turn; the card cannot disconnect until it is set.
@@ -16,7 +15,6 @@ public class scr_ac_10 : scr_event_card
 	private bool HasSpun;
 	public int AmountToCredit = 300;
 	
-	// Methods
 	// Use this for initialization
 	void Start ()
 	{
@@ -34,8 +32,8 @@ public class scr_ac_10 : scr_event_card
 		ShouldDisconnect = false;
 		
 		PlayerComponent = GameManager.CurrentPlayer.GetComponent<scr_cs_player>();
-		scr_cs_mod_cardmanager EventCardParent = PlayerComponent.GetComponent<scr_cs_mod_cardmanager>();
-		transform.parent = EventCardParent.ActionCardList.transform;
+		scr_cs_mod_cardmanager CardManager = PlayerComponent.GetComponent<scr_cs_mod_cardmanager>();
+		transform.parent = CardManager.ActionCardList.transform;
 	}
 	
 	public IEnumerator UpdateCard()

@@ -8,10 +8,8 @@ using System;
 /// </summary>
 public class scr_ac_12 : scr_event_card
 {
-	// Fields
 	public int FixedRoll = 1;
 	
-	// Methods
 	// Use this for initialization
 	void Start ()
 	{
@@ -29,8 +27,8 @@ public class scr_ac_12 : scr_event_card
 		ShouldDisconnect = false;
 	
 		PlayerComponent = GameManager.CurrentPlayer.GetComponent<scr_cs_player>();
-		scr_cs_mod_cardmanager EventCardParent = PlayerComponent.GetComponent<scr_cs_mod_cardmanager>();
-		transform.parent = EventCardParent.ActionCardList.transform;	
+		scr_cs_mod_cardmanager CardManager = PlayerComponent.GetComponent<scr_cs_mod_cardmanager>();
+		transform.parent = CardManager.ActionCardList.transform;	
 	}
 	
 	public IEnumerator UpdateCard()

@@ -8,11 +8,9 @@ using System;
 /// </summary>
 public class scr_ac_18 : scr_event_card
 {
-	// Fields
 	public scr_cs_player PlayerToReceive;
 	public float AmountToTransfer = 1000;
 	
-	// Methods
 	// Use this for initialization
 	void Start ()
 	{
@@ -30,8 +28,8 @@ public class scr_ac_18 : scr_event_card
 		ShouldDisconnect = false;
 		
 		PlayerComponent = GameManager.CurrentPlayer.GetComponent<scr_cs_player>();
-		scr_cs_mod_cardmanager EventCardParent = PlayerComponent.GetComponent<scr_cs_mod_cardmanager>();
-		transform.parent = EventCardParent.ActionCardList.transform;
+		scr_cs_mod_cardmanager CardManager = PlayerComponent.GetComponent<scr_cs_mod_cardmanager>();
+		transform.parent = CardManager.ActionCardList.transform;
 		// The receiver starts as the owner.
 		PlayerToReceive = PlayerComponent;
 	}

@@ -179,9 +179,9 @@ public class scr_cs_forcedsale : MonoBehaviour {
 	/// True only for entrance objects that are now inactive. Houses always stay.
 	/// </summary>
 	private static bool ShouldRemoveEntrance(GameObject Obj) {
-		scr_cs_entrancecard customEntrance = Obj.GetComponent<scr_cs_entrancecard>();
-		if (customEntrance) {
-			return !customEntrance.gameObject.active;
+		scr_cs_entrancecard Entrance = Obj.GetComponent<scr_cs_entrancecard>();
+		if (Entrance) {
+			return !Entrance.gameObject.active;
 		}
 		
 		return false;

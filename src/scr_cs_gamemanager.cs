@@ -63,18 +63,18 @@ public class scr_cs_gamemanager : MonoBehaviour {
 	/// </summary>
 	void OnTurnEnd ()
 	{
-		scr_cs_player component = this.CurrentPlayer.GetComponent<scr_cs_player>();
+		scr_cs_player EndingPlayer = this.CurrentPlayer.GetComponent<scr_cs_player>();
 
-		this.CurrentPlayer = component.NextPlayer;
+		this.CurrentPlayer = EndingPlayer.NextPlayer;
 		// A player whose cash is below BankruptMinimum at turn end leaves the ring.
-		if (component.cash < component.BankruptMinimum)
+		if (EndingPlayer.cash < EndingPlayer.BankruptMinimum)
 		{
-			this.RemovePlayer(component);
+			this.RemovePlayer(EndingPlayer);
 		}
 		this.TurnNumber++;
-		// The division is between ints, so it truncates before the float cast. For example, turn 7
+		// The division is between ints, so it truncates before FloorToInt. For example, turn 7
 		// with 3 players gives round 2. The divisor is the player count after any removal.
-		this.RoundNumber = Mathf.FloorToInt((float) (this.TurnNumber / this.Players.transform.childCount));
+		this.RoundNumber = Mathf.FloorToInt(this.TurnNumber / this.Players.transform.childCount);
 		this.RankPlayers();
 		// With one player or none left the game ends. The camera goes to the player whose turn
 		// just ended, who may have been the one removed.
@@ -82,23 +82,23 @@ public class scr_cs_gamemanager : MonoBehaviour {
 		{
 			this.ListenerComp.enabled = true;
 			this.SetEnvironmentAudio(false);
-			this.GameCamera.MoveToObject(component.transform, this.GameCamera.PlayerDistance, this.GameCamera.PlayerHeight);
+			this.GameCamera.MoveToObject(EndingPlayer.transform, this.GameCamera.PlayerDistance, this.GameCamera.PlayerHeight);
 			this.ShowWinnerDialog.ShowDialog();
 			this.Reset();
 		}
 		else
 		{
-			int num = 0;
+			int HumanCount = 0;
 			for (int i = 0; i < this.Players.transform.childCount; i++)
 			{
 				if (this.Players.transform.GetChild(i).GetComponent<scr_cs_player>().Controller == PlayerController.Human)
 				{
-					num++;
+					HumanCount++;
 				}
 			}
 			// If only computer players remain, the game is abandoned and the main menu is shown
 			// instead of a winner.
-			if (num <= 0)
+			if (HumanCount <= 0)
 			{
 				this.ListenerComp.enabled = true;
 				this.SetEnvironmentAudio(false);
@@ -124,11 +124,11 @@ public class scr_cs_gamemanager : MonoBehaviour {
 
 		this.PlayerCompList.Sort(comparer);
 
-		int rrank = 0;
+		int NextRank = 0;
 		for (int i = PlayerCompList.Count - 1; i >= 0; i--)
 		{
-			PlayerCompList[i].Rank = rrank; 
-			rrank++;
+			PlayerCompList[i].Rank = NextRank; 
+			NextRank++;
 		}
 
 	}
@@ -140,10 +140,10 @@ public class scr_cs_gamemanager : MonoBehaviour {
 	/// </summary>
 	public void RemovePlayer (scr_cs_player RemPlayer)
 	{
-		scr_cs_player component = RemPlayer.PreviousPlayer.GetComponent<scr_cs_player>();
-		scr_cs_player player = RemPlayer.NextPlayer.GetComponent<scr_cs_player>();
-		component.NextPlayer = player.gameObject;
-		player.PreviousPlayer = component.gameObject;
+		scr_cs_player PrevPlayer = RemPlayer.PreviousPlayer.GetComponent<scr_cs_player>();
+		scr_cs_player NextPlayer = RemPlayer.NextPlayer.GetComponent<scr_cs_player>();
+		PrevPlayer.NextPlayer = NextPlayer.gameObject;
+		NextPlayer.PreviousPlayer = PrevPlayer.gameObject;
 		
 		RemPlayer.Reset();
 		
@@ -225,9 +225,9 @@ public class scr_cs_gamemanager : MonoBehaviour {
 		}
 		for (int i = 0; i < this.Players.transform.childCount; i++)
 		{
-			scr_cs_player component = this.Players.transform.GetChild(i).GetComponent<scr_cs_player>();
-			component.NextPlayer = (((i + 1) >= this.Players.transform.childCount) ? this.Players.transform.GetChild(0).gameObject : this.Players.transform.GetChild(i + 1).gameObject);
-			component.PreviousPlayer = ((i - 1) < 0) ? this.Players.transform.GetChild(this.Players.transform.childCount - 1).gameObject : this.Players.transform.GetChild(i - 1).gameObject;
+			scr_cs_player PlayerComp = this.Players.transform.GetChild(i).GetComponent<scr_cs_player>();
+			PlayerComp.NextPlayer = (((i + 1) >= this.Players.transform.childCount) ? this.Players.transform.GetChild(0).gameObject : this.Players.transform.GetChild(i + 1).gameObject);
+			PlayerComp.PreviousPlayer = ((i - 1) < 0) ? this.Players.transform.GetChild(this.Players.transform.childCount - 1).gameObject : this.Players.transform.GetChild(i - 1).gameObject;
 		}
 	}
 

@@ -41,25 +41,25 @@ public class scr_cs_loadsavedialog : MonoBehaviour {
 		this.Header.text = this.DialogHeader[(int)this.DialogMode];
 		
 		// Update Checkboxes
-		int isempty = 0;
+		int savecount = 0;
 		for (int i = 0; i < FilePaths.Length; i += 1) {
 			if (File.Exists(Application.persistentDataPath + "/" + FilePaths[i])) {
 				// Load XML, get time and apply to labels.
-				XmlSerializer xmles = new XmlSerializer(typeof(SaveState));
-				FileStream ms = new FileStream(Application.persistentDataPath + "/" + FilePaths[i], FileMode.Open);
+				XmlSerializer serializer = new XmlSerializer(typeof(SaveState));
+				FileStream stream = new FileStream(Application.persistentDataPath + "/" + FilePaths[i], FileMode.Open);
 				try {
 					XmlReaderSettings xmlsettings = new XmlReaderSettings();
 					// With no resolver, external references in the save file are not fetched.
 					xmlsettings.XmlResolver = null;
-					XmlReader xmlreader = XmlReader.Create(ms, xmlsettings);
-					SaveState SaveBJ = (SaveState)xmles.Deserialize(xmlreader);
+					XmlReader xmlreader = XmlReader.Create(stream, xmlsettings);
+					SaveState state = (SaveState)serializer.Deserialize(xmlreader);
 					// The label shows the save's stored date and time.
-					this.CheckBoxLabels[i].text = "Save: " + SaveBJ.StateDate + " " + SaveBJ.StateTime;
+					this.CheckBoxLabels[i].text = "Save: " + state.StateDate + " " + state.StateTime;
 				} finally {
-					ms.Close();
+					stream.Close();
 				}
 				
-				isempty += 1;
+				savecount += 1;
 			} else {
 				this.CheckBoxLabels[i].text = "Empty Save Slot";
 			}
@@ -71,7 +71,7 @@ public class scr_cs_loadsavedialog : MonoBehaviour {
 		}
 		
 		// Disable Accept Button if no save exists.
-		if (isempty <= 0) {
+		if (savecount <= 0) {
 			this.AcceptButton.enabled = false;
 			this.AcceptButton.UpdateColor(false, true);
 		} else {

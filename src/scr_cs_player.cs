@@ -217,17 +217,17 @@ public class scr_cs_player : MonoBehaviour
         ActionCards.BroadcastMessage("Reset", null, SendMessageOptions.DontRequireReceiver);
         while (ActionCards.transform.childCount > 0)
         {
-            scr_event_card evcrd = ActionCards.transform.GetChild(0).GetComponent<scr_event_card>();
-            evcrd.transform.parent = evcrd.CardStack.transform;
-            evcrd.ShouldDisconnect = false;
+            scr_event_card EvCard = ActionCards.transform.GetChild(0).GetComponent<scr_event_card>();
+            EvCard.transform.parent = EvCard.CardStack.transform;
+            EvCard.ShouldDisconnect = false;
         }
         // Collect Active Cards
         ActiveCards.BroadcastMessage("Reset", null, SendMessageOptions.DontRequireReceiver);
         while (ActiveCards.transform.childCount > 0)
         {
-            scr_event_card evcrd = ActiveCards.transform.GetChild(0).GetComponent<scr_event_card>();
-            evcrd.transform.parent = evcrd.CardStack.transform;
-            evcrd.ShouldDisconnect = false;
+            scr_event_card EvCard = ActiveCards.transform.GetChild(0).GetComponent<scr_event_card>();
+            EvCard.transform.parent = EvCard.CardStack.transform;
+            EvCard.ShouldDisconnect = false;
         }
         MoverComp.Reset();
         CardComp.Reset();
@@ -276,17 +276,17 @@ public class scr_cs_player : MonoBehaviour
         // Collect Held and Active Cards
         for (int i = 0; i < ActiveCards.transform.childCount; i++)
         {
-            scr_event_card evcrd = ActiveCards.transform.GetChild(i).GetComponent<scr_event_card>();
+            scr_event_card EvCard = ActiveCards.transform.GetChild(i).GetComponent<scr_event_card>();
             // The card is asked to refresh CardSaveState before it is read. A card with no
             // receiver keeps the CardSaveState it already held.
-            evcrd.gameObject.SendMessage("BuildSaveState", SendMessageOptions.DontRequireReceiver);
-            PlrSaveState.ActiveCards.Add(evcrd.CardSaveState);
+            EvCard.gameObject.SendMessage("BuildSaveState", SendMessageOptions.DontRequireReceiver);
+            PlrSaveState.ActiveCards.Add(EvCard.CardSaveState);
         }
         for (int i = 0; i < ActionCards.transform.childCount; i++)
         {
-            scr_event_card evcrd = ActionCards.transform.GetChild(i).GetComponent<scr_event_card>();
-            evcrd.gameObject.SendMessage("BuildSaveState", SendMessageOptions.DontRequireReceiver);
-            PlrSaveState.ActionCards.Add(evcrd.CardSaveState);
+            scr_event_card EvCard = ActionCards.transform.GetChild(i).GetComponent<scr_event_card>();
+            EvCard.gameObject.SendMessage("BuildSaveState", SendMessageOptions.DontRequireReceiver);
+            PlrSaveState.ActionCards.Add(EvCard.CardSaveState);
         }
 
         Obj.Players.Add(PlrSaveState);

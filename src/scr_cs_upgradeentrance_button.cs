@@ -14,10 +14,10 @@ public class scr_cs_upgradeentrance_button : MonoBehaviour
 
     void OnClick()
     {
-        UIButton StateOfButton = GetComponent<UIButton>();
+        UIButton EntranceButton = GetComponent<UIButton>();
 
         // The button's enabled flag acts as the gate, so a disabled entrance button does nothing.
-        if (!StateOfButton.enabled)
+        if (!EntranceButton.enabled)
             return;
 
         transform.parent.SendMessage("BuyEntrance");

@@ -89,8 +89,8 @@ public class scr_cs_upgradehouse : MonoBehaviour
         // Find the number of entrances that we are eligible for
         for (int i = 0; i < SpaceComponent.Entrances.Length; ++i)
         {
-            scr_cs_entrancecard AuctionHouse = SpaceComponent.Entrances[i].GetComponent<scr_cs_entrancecard>();
-            scr_cs_auctionhouse AH = AuctionHouse.AuctionHouse.GetComponent<scr_cs_auctionhouse>();
+            scr_cs_entrancecard Entrance = SpaceComponent.Entrances[i].GetComponent<scr_cs_entrancecard>();
+            scr_cs_auctionhouse AH = Entrance.AuctionHouse.GetComponent<scr_cs_auctionhouse>();
             // Houses owned by another player are skipped; unowned houses and the current player's
             // own houses count as available.
             if (AH.PlayerOwner != null && (AH.PlayerOwner).name != (PlayerComponent.gameObject).name)

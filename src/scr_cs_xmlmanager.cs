@@ -39,10 +39,10 @@ public class scr_cs_xmlmanager : MonoBehaviour {
 		}
 	}
 	
-	public void LoadGameState(string DestFile)
+	public void LoadGameState(string SourceFile)
 	{
 		XmlSerializer serializer = new XmlSerializer(typeof(SaveState));
-		FileStream stream = new FileStream(DestFile, FileMode.Open);
+		FileStream stream = new FileStream(SourceFile, FileMode.Open);
 		try
 		{
 			XmlReaderSettings settings = new XmlReaderSettings();

@@ -252,11 +252,11 @@ public class scr_space_auction : MonoBehaviour
 		for (int e = 0; e < House.Entrances.Length; e++)
 		{
 			scr_cs_entrancecard EntranceComponent = House.Entrances[e].GetComponent<scr_cs_entrancecard>();
-			scr_cs_space Board = EntranceComponent.BoardSpace.GetComponent<scr_cs_space>();
+			scr_cs_space EntranceSpace = EntranceComponent.BoardSpace.GetComponent<scr_cs_space>();
 			
-			for (int i = 0; i < Board.Entrances.Length; i++)
+			for (int i = 0; i < EntranceSpace.Entrances.Length; i++)
 			{
-				if (Board.Entrances[i].active && Board.Entrances[i].name != EntranceComponent.gameObject.name)
+				if (EntranceSpace.Entrances[i].active && EntranceSpace.Entrances[i].name != EntranceComponent.gameObject.name)
 				{
 					Count++;
 					// The break counts each space once, however many other entrances it has.
