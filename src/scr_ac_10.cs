@@ -42,7 +42,7 @@ public class scr_ac_10 : scr_event_card
 		// still posted.
 		if(PlayerComponent.TurnProgress == TurnState.PostRoll)
 		{
-			if(GameSpinner.Result < 7)
+			if(GameSpinner.Result < scr_cs_spinner.SPINNER_MAX_ROLL)
 			{
 				GameManager.GameCamera.MoveToObject(PlayerComponent.transform, GameManager.GameCamera.PlayerDistance, GameManager.GameCamera.PlayerHeight);
 				HasSpun = true;

@@ -28,7 +28,7 @@ public class scr_cs_auctionhouse : MonoBehaviour {
 	public void UpgradeHouse()
 	{
 		// Level3 is the cap; upgrading past it is ignored.
-		if((int)Level >= (int)AuctionHouseLevel.Level3)
+		if(Level >= AuctionHouseLevel.Level3)
 			return;
 				
 		Level += 1;
@@ -50,14 +50,14 @@ public class scr_cs_auctionhouse : MonoBehaviour {
 	
 	public void RemoveUpgrade()
 	{
-		if((int)Level <= (int)AuctionHouseLevel.None)
+		if(Level <= AuctionHouseLevel.None)
 			return;
 
 		Level -= 1;
 	
 		// Dropping to None releases the house back to the stack and hides the anchor instead of
 		// swapping material.
-		if((int)Level > (int)AuctionHouseLevel.None)
+		if(Level > AuctionHouseLevel.None)
 		{
 			MeshRenderer Anchor_Render = Anchor.GetComponent<MeshRenderer>();
 			Anchor_Render.material = AnchorMat[(int)Level];

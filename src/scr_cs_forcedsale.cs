@@ -141,7 +141,7 @@ public class scr_cs_forcedsale : MonoBehaviour {
 
 			// Once no level is left, the house's page goes and every active entrance is sold with
 			// it.
-			if ((int)this.ActiveAuctionHouse.Level <= -1) {
+			if (this.ActiveAuctionHouse.Level <= AuctionHouseLevel.None) {
 				this.AssetsForSale.RemoveAt(this.CurrentPage);
 				for (int i = 0; i < this.ActiveAuctionHouse.Entrances.Length; i += 1) {
 					if (this.ActiveAuctionHouse.Entrances[i].active) {

@@ -252,8 +252,8 @@ public class scr_cs_gamecamera : MonoBehaviour
         int Factor_Verti = 0;
         
         // Pointer position normalised to 0 to 1 so it can be compared with the margin fractions.
-        float PosX = (float)Input.mousePosition.x / (float)Screen.width;
-        float PosY = (float)Input.mousePosition.y / (float)Screen.height;
+        float PosX = Input.mousePosition.x / Screen.width;
+        float PosY = Input.mousePosition.y / Screen.height;
 
         if (Input.GetKey(KeyCode.LeftArrow) || Input.GetKey(KeyCode.A) || PosX <= XMargin.x)
         {

@@ -50,7 +50,7 @@ public class scr_cs_mod_cardmanager : MonoBehaviour
 			return;
 
 		//If we have already been run... go back to just processing the the card task
-		if( ((bool)Active) != false )
+		if( Active != false )
 			return;
 
 		//Player is Master modifier
@@ -173,7 +173,7 @@ public class scr_cs_mod_cardmanager : MonoBehaviour
 		//Determine if we want to use a card, and if possible
 		//If a human, allow them to pick a card to use.
 		//Cannot use a card if X amount of hills are around, or myan there are no cards.
-		if( this.PlayerComponent.TurnProgress == TurnState.OnMove && this.SpinnerComponent.Result >= 7 )
+		if( this.PlayerComponent.TurnProgress == TurnState.OnMove && this.SpinnerComponent.Result >= scr_cs_spinner.SPINNER_MAX_ROLL )
 		{
 			if( this.PlayerComponent.Controller == PlayerController.Human )
 				this.SelectActionCardDialogComponent.ShowDialog();

@@ -55,7 +55,7 @@ public class scr_cs_mod_mover : MonoBehaviour
 			return;
 
 		//If we have already been run... go back to just processing the the card task
-		if( ((bool)Active) == false )
+		if( Active == false )
 		{
 			//Player is Master modifier
 			this.Active = true;
@@ -67,7 +67,7 @@ public class scr_cs_mod_mover : MonoBehaviour
 
 		//If the navigator is not moving
 		if( this.NavigatorComponent.State != NavigatorState.IsTravelling &&
-			((bool)this.DestSpace) != false && this.PlayerComponent.Controller == PlayerController.Human )
+			this.DestSpace && this.PlayerComponent.Controller == PlayerController.Human )
 		{
 			//If the user presses a key
 			if( Input.GetAxis("Fire1") != 0 || Input.GetAxis("Jump") != 0 )
@@ -182,7 +182,7 @@ public class scr_cs_mod_mover : MonoBehaviour
 		//We are able to recieve the call but mod cannot process because we don't want it to
 		//This is because of the Notification center... it calls notification centers in a row
 		//So if there are some mods, they all get the callback
-		if( ((bool)Active) == false )
+		if( Active == false )
 			return;
 
 		//Tell user that we are done moving them
@@ -203,7 +203,7 @@ public class scr_cs_mod_mover : MonoBehaviour
         {
 			//Make sure that the spinner done-did get a correct roll
 			if( this.SpinnerComponent.Result <= 0 ||
-				this.SpinnerComponent.Result >= 7 )
+				this.SpinnerComponent.Result >= scr_cs_spinner.SPINNER_MAX_ROLL )
 			{
 					this.PlayerComponent.ShouldEndTurn = true;
 					return;

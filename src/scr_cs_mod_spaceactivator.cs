@@ -31,7 +31,7 @@ public class scr_cs_mod_spaceactivator : MonoBehaviour
 			return;
 
 		//If we have already been run... go back to just processing the the card task
-		if( ((bool)Active) != false )
+		if( Active != false )
 			return;
 
 		//Player is Master modifier
@@ -76,7 +76,7 @@ public class scr_cs_mod_spaceactivator : MonoBehaviour
 	/// </summary>
 	private void OnSpaceComplete()
 	{
-		if( ((bool)Active) == false )
+		if( Active == false )
 			return;
 
 		StartCoroutine(EndSpaceModifier());
@@ -88,7 +88,7 @@ public class scr_cs_mod_spaceactivator : MonoBehaviour
 		// Delays handing control back by SpaceActivateDelay so the space result stays visible. If a
 		// Reset came during the delay, it has already ended the modifier.
 		yield return new WaitForSeconds(SpaceActivateDelay);
-		if( ((bool)Active) != false )
+		if( Active != false )
 			DeactivateModifier();
 	}
 

@@ -42,7 +42,7 @@ public class scr_cs_mod_spinwheel : MonoBehaviour
 			return;
 
 		//If we have already been run... go back to just processing the the card task
-		if( ((bool)Active) == false )
+		if( Active == false )
 		{
 			//Player is Master modifier
 			this.Active = true;
@@ -137,8 +137,8 @@ public class scr_cs_mod_spinwheel : MonoBehaviour
 		}
 		
 		//Call for fixed roll... 0 = 1-7, 1 = 1,2,3,4,5,6 [7 is a action card], 2 =  1,2,3,4,5[6 and 7 are action cards]
-		if( AmountToSpin < 1 || AmountToSpin > 7 )
-			StartCoroutine(SpinnerComponent.FixedRoll(Random.Range(1, 8 - Populate)));
+		if( AmountToSpin < scr_cs_spinner.SPINNER_MIN_ROLL || AmountToSpin > scr_cs_spinner.SPINNER_MAX_ROLL )
+			StartCoroutine(SpinnerComponent.FixedRoll(Random.Range(scr_cs_spinner.SPINNER_MIN_ROLL, scr_cs_spinner.SPINNER_OUTCOME_TOTAL - Populate)));
 		else
 			StartCoroutine(SpinnerComponent.FixedRoll(AmountToSpin));
 		

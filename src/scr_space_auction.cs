@@ -147,7 +147,7 @@ public class scr_space_auction : MonoBehaviour
 			}
 
 			/// Valid case if there is not an Entrance currently, or the house is not too far advanced
-			if ((int)Auction.Level >= 2 && ActiveEntranceComponent)
+			if (Auction.Level >= AuctionHouseLevel.Level3 && ActiveEntranceComponent)
 				continue;
 
 			/// Otherwise, consider this Entrance
@@ -172,7 +172,7 @@ public class scr_space_auction : MonoBehaviour
 			{
 			case AI_ScoreState.AI_Entrance:
 				/// Case: can't purchase an Entrance at this house
-				if ((int)Candidates[i].Level <= -1)
+				if (Candidates[i].Level <= AuctionHouseLevel.None)
 				{
 					Candidates[i].AI_Score = AI_Exclude;
 					continue;
@@ -206,7 +206,7 @@ public class scr_space_auction : MonoBehaviour
 				break;
 			case AI_ScoreState.AI_Upgrade:
 				/// Case: house has no level yet
-				if ((int)Candidates[i].Level <= -1)
+				if (Candidates[i].Level <= AuctionHouseLevel.None)
 				{
 					Candidates[i].AI_Score = AI_Exclude;
 					continue;
