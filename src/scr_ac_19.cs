@@ -31,7 +31,7 @@ public class scr_ac_19 : scr_event_card
 	
 	public IEnumerator UpdateCard()
     {
-		// Only charges while the holder is still in the pre-roll phase and has not rolled;
+		// Only charges while the holder is still in the pre-roll phase and has not been removed;
 		// otherwise the phase just completes with no effect.
 		if (PlayerComponent.TurnProgress == TurnState.PreRoll && PlayerComponent.State < PlayerState.IsRemoved)
 		{
@@ -57,8 +57,8 @@ public class scr_ac_19 : scr_event_card
 	
 	public void CardDisconnect()
     {
-		// Stays attached once the holder has rolled or left pre-roll; only a pre-roll call before
-		// the roll marks it for removal.
+		// Stays attached once the holder has left pre-roll or been removed; only a pre-roll call
+		// for a holder still in play marks it for removal.
 		if (PlayerComponent.TurnProgress != TurnState.PreRoll || PlayerComponent.State >= PlayerState.IsRemoved) return;
 		ShouldDisconnect = true;
 	}

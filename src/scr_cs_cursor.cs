@@ -23,7 +23,7 @@ public class scr_cs_cursor : MonoBehaviour {
     {
         AnchorComp.relativeOffset = Input.mousePosition;
         // The mouse pixel position becomes a screen fraction centred on zero, e.g. x 960 on a
-        // 1280-wide screen gives 0.125 plus the hotspot offset.
+        // 1280-wide screen gives 0.25 plus the hotspot offset.
         AnchorComp.relativeOffset.x = CursorHotspotOffset.x + 1*(AnchorComp.relativeOffset.x - HalfScreenWidth)/ Screen.width;
         AnchorComp.relativeOffset.y = CursorHotspotOffset.y + 1*(AnchorComp.relativeOffset.y - HalfScreenHeight)/ Screen.height;
 	}

@@ -238,7 +238,7 @@ public class scr_cs_mainmenu : MonoBehaviour
         //Reset the main camera
         GameManager.GameCamera.SetCamStartPos();
 
-        //Fade out the game audio
+        //Stop the game audio
         GameManager.SetEnvironmentAudio(false);
 
         //Show the new game dialog

@@ -24,7 +24,7 @@ public class scr_cs_meshexpander : MonoBehaviour
     public IEnumerator MeshExpand()
     {
         this.ExpandStartTime = Time.time;
-        // Exact vector equality ends each loop only once Lerp's factor clamps to 1 after
+        // Vector equality ends each loop only once Lerp's factor clamps to 1 after
         // ExpandTime seconds; ExpandTime of 0 divides by zero.
         while( this.transform.localScale != this.ExpandScale )
         {

@@ -64,7 +64,7 @@ public class scr_cs_mod_cardmanager : MonoBehaviour
 
 	protected void ApplyModifier()
 	{
-		//Tell User we are done being modified
+		//Tell User we are being modified
 		this.PlayerComponent.NumActiveModifiers ++;
 		//Turn us on
 		this.enabled = true;
@@ -72,7 +72,7 @@ public class scr_cs_mod_cardmanager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Called when the modifier is forced off; restarts the card walk at index 0 in the event-card
+	/// Called at the start of each turn and from ApplyModifier; restarts the card walk at index 0 in the event-card
 	/// phase.
 	/// </summary>
 	protected void ResetModifier()
@@ -132,7 +132,6 @@ public class scr_cs_mod_cardmanager : MonoBehaviour
 	/// </summary>
 	private void ProcessNextCard()
 	{
-		//CardIndex is incremented by the callback that is trigger on completion of current task
 		if( (this.CardIndex >= this.ActiveCardList.transform.childCount) || (this.ActiveCardList.transform.childCount <= 0) )
 		{
 			ProcessUseCard();
@@ -172,7 +171,7 @@ public class scr_cs_mod_cardmanager : MonoBehaviour
 
 		//Determine if we want to use a card, and if possible
 		//If a human, allow them to pick a card to use.
-		//Cannot use a card if X amount of hills are around, or myan there are no cards.
+		//A card can be used only when the spin lands on the action-card result.
 		if( this.PlayerComponent.TurnProgress == TurnState.OnMove && this.SpinnerComponent.Result >= scr_cs_spinner.SPINNER_MAX_ROLL )
 		{
 			if( this.PlayerComponent.Controller == PlayerController.Human )

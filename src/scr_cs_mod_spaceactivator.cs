@@ -47,7 +47,7 @@ public class scr_cs_mod_spaceactivator : MonoBehaviour
 	{
 		if( this.PlayerComponent.TurnProgress == TurnState.OnSpace )
 		{
-			//Tell User we are done being modified
+			//Tell User we are being modified
 			this.PlayerComponent.NumActiveModifiers ++;
 			//Turn us on
 			this.enabled = true;

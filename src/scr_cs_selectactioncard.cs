@@ -128,7 +128,7 @@ public class scr_cs_selectactioncard : MonoBehaviour
     //Passes off card to the player selection dialog
     public void Select()
     {
-        //Pass the player component
+        //Pass the selected card
         SelectPlayerDialogComponent.SelectedActionCard = ActionCards[CardIndex].gameObject;
         
         //Hide this dialog

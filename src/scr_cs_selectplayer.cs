@@ -94,7 +94,7 @@ public class scr_cs_selectplayer : MonoBehaviour
         PlayerName.text = PlayerList[Index].Name;
     }
 
-    //Shows the next card
+    //Shows the next player
     public void NextPage()
     {
         // Wraps at both ends: with 3 targets, next from 2 gives 0.
@@ -104,7 +104,7 @@ public class scr_cs_selectplayer : MonoBehaviour
 
         ShowPlayer(PlayerIndex);
     }
-    //Shows the prevoius card
+    //Shows the previous player
     public void PreviousPage()
     {
         PlayerIndex--;

@@ -52,8 +52,8 @@ public class scr_cs_space : MonoBehaviour
         }
         else
         {
-            // While following someone else, the camera returns to the current player when that
-            // player stands on this space.
+            // While chasing someone else, the Brigadier returns to the current player when the
+            // chased player stands on this space.
             scr_cs_player PlayerObj = ChaseObj.GetComponent<scr_cs_player>();
             if (PlayerObj.CurrentSpace.name == gameObject.name)
                 BrigadierComponent.SetChaseObject(GameManager.CurrentPlayer);

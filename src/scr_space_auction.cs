@@ -298,7 +298,7 @@ public class scr_space_auction : MonoBehaviour
 		{
 			scr_cs_entrancecard EntranceComponent = null;
 			
-			/// Find the active entrance
+			/// Find this house's entrance on this space
 			for (int i = 0; i < House.Entrances.Length; i++)
 			{
 				EntranceComponent = House.Entrances[i].GetComponent<scr_cs_entrancecard>();
