@@ -65,7 +65,7 @@ public class scr_ac_07 : scr_event_card
 				scr_cs_auctionhouse tmpHouse = PlayerComponent.AuctionHouses.transform.GetChild(i).GetComponent<scr_cs_auctionhouse>();
 				// A house with no upgrades is passed over without moving the camera or opening the
 				// sheet.
-				if(tmpHouse.Level <= 0)
+				if(tmpHouse.Level <= AuctionHouseLevel.Level1)
 					continue;
 				GameManager.GameCamera.MoveToObject(tmpHouse.Anchor.gameObject.transform, GameManager.GameCamera.AuctionHouseDistance, GameManager.GameCamera.AuctionHouseHeight);
 				yield return new WaitForSeconds(WaitDialogShow);
@@ -109,7 +109,7 @@ public class scr_ac_07 : scr_event_card
 			for(int j = 0; j < tmpPlayer.AuctionHouses.transform.childCount; ++j)
 			{
 				scr_cs_auctionhouse tmpHouse = tmpPlayer.AuctionHouses.transform.GetChild(j).GetComponent<scr_cs_auctionhouse>();
-				if(tmpHouse.Level > 0)
+				if(tmpHouse.Level > AuctionHouseLevel.Level1)
 				{
 					CanUse = true;
 					return;
@@ -136,7 +136,7 @@ public class scr_ac_07 : scr_event_card
 			for(int j = 0; j < tmpPlayer.AuctionHouses.transform.childCount; ++j)
 			{
 				scr_cs_auctionhouse tmpHouse = tmpPlayer.AuctionHouses.transform.GetChild(j).GetComponent<scr_cs_auctionhouse>();
-				if(tmpHouse.Level <= 0)
+				if(tmpHouse.Level <= AuctionHouseLevel.Level1)
 					continue;
 				NumberOfUpgradesOwned++;
 				// The count must strictly exceed the best so far, so on a tie the first player in

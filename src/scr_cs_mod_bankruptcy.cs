@@ -170,7 +170,7 @@ public class scr_cs_mod_bankruptcy : MonoBehaviour {
 				case AI_Sell_State.AI_SellUpgrades:
 				// Each upgrade is refunded at the cost of the current level before the level
 				// drops, stopping as soon as the minimum is reached.
-				while (AuctionHouse.Level > 0 && PlayerComponent.cash < PlayerComponent.BankruptMinimum)
+				while (AuctionHouse.Level > AuctionHouseLevel.Level1 && PlayerComponent.cash < PlayerComponent.BankruptMinimum)
 				{
 					
 					PlayerComponent.SetAssets(PlayerComponent.AssetValue - AuctionHouse.LevelCosts[(int)AuctionHouse.Level]);
