@@ -72,8 +72,8 @@ public class scr_cs_mod_cardmanager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Called at the start of each turn and from ApplyModifier; restarts the card walk at index 0 in the event-card
-	/// phase.
+	/// Called at the start of each turn and from ApplyModifier; restarts the card walk at index 0
+	/// in the event-card phase.
 	/// </summary>
 	protected void ResetModifier()
 	{
